@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+/// <summary>
+/// This has no members, so attaching it adds no behaviour.
+/// </summary>
+public class UnityGameCenterDemo : MonoBehaviour
+{
+
+
+}
