@@ -191,7 +191,7 @@ public class AudioMgr
     //添加音频剪辑到字典中
     static void AddToSoundDict(AudioCategory category, AudioClip clip)
     {
-        if (clip == null && GameRoot.instance.platform == Platform.Editor)
+        if (clip == null && GameRoot.instance.platform == PlatForm.editor)
         {
             Debug.LogError("没有" + category + "的音频剪辑");
         }

@@ -1,16 +1,13 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameSpace;
-using pseudoSinCos;
-using OBJECT_TYPE;
-using xUtils;
 
 #region EVENT
 public enum DevelopMode
 {
     Debug,
     Release,
+    Test,
 }
 #endregion
 

@@ -29,6 +29,10 @@ public abstract class GameState
     /// 状态返回时调用
     /// </summary>
     public abstract void OnReturn();
+    protected static void Destroy(Object obj)
+    {
+        Object.Destroy(obj);
+    }
     /// <summary>
     /// 状态切换
     /// </summary>

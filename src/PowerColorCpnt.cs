@@ -6,6 +6,7 @@ public class PowerColorCpnt : CubeCpnt
     private SkeletonAnimation anim;
 
     private int index;
+    private MapType mode;
 
     void Awake()
     {

@@ -12,7 +12,7 @@ class ReviveState : GameState {
     }
 
     public override void OnEnter() {
-        if (GameRoot.instance.platform == GameRoot.Platform.None) Debug.Log("Revive State");
+        if (GameRoot.instance.platform == PlatForm.editor) Debug.Log("Revive State");
         root.mainCamera.StopMove();
         UIMgr.ShowRevivePanel();
         root.SetSwapable(false);

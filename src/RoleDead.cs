@@ -14,7 +14,7 @@ public class RoleDead : RoleState
     }
     public override void OnEnter()
     {
-        if (GameRoot.instance.platform == GameRoot.Platform.None)
+        if (GameRoot.instance.platform == PlatForm.editor)
             Debug.Log("RoleDead");
         role.skAnim.state.SetAnimation(0, "dead", false);
         role.skAnim.timeScale = 1 * role.animSpeed;

@@ -19,7 +19,7 @@ public class RunningState : GameState {
     /// swapping before the first frame.
     /// </summary>
     public override void OnEnter() {
-        if (GameRoot.instance.platform == GameRoot.Platform.None) Debug.Log("Running State");
+        if (GameRoot.instance.platform == PlatForm.editor) Debug.Log("Running State");
         root.ResetData();
         Camera.main.transform.localPosition = new Vector3(-3.5f, 0, Camera.main.transform.localPosition.z);
         root.lastLivingTime = Time.timeSinceLevelLoad;

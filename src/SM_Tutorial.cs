@@ -24,7 +24,7 @@ public class ToturialFiveState : GameState {
         string uuid = SystemInfo.deviceUniqueIdentifier;
         KeyAndDoor(time, uuid);
 
-        if (GameRoot.instance.platform == GameRoot.Platform.None)
+        if (GameRoot.instance.platform == PlatForm.editor)
             Debug.Log("Enter Toturial Five State");
         toturialTxt = ResLoad.LoadToturial("IntroTextThree").GetComponent<Text>();
         toturialTxt.text = UIMgr.multiLangDict["IDS_TUTORIAL_5"];
@@ -96,7 +96,7 @@ public class ToturialFourState : GameState {
         OnEnter();
     }
     public override void OnEnter() {
-        if (GameRoot.instance.platform == GameRoot.Platform.None)
+        if (GameRoot.instance.platform == PlatForm.editor)
             Debug.Log("Enter Toturial Four State");
         toturialTxt = ResLoad.LoadToturial("IntroTextThree").GetComponent<Text>();
         toturialTxt.text = UIMgr.multiLangDict["IDS_TUTORIAL_4"];
@@ -145,7 +145,7 @@ public class ToturialOneState : GameState {
         OnEnter();
     }
     public override void OnEnter() {
-        if (GameRoot.instance.platform == GameRoot.Platform.None)
+        if (GameRoot.instance.platform == PlatForm.editor)
             Debug.Log("Enter Toturial One State");
         root.mainCamera.StopMove();
         root.roleMain.SetControlable(false);
@@ -201,7 +201,7 @@ public class ToturialSixState : GameState {
         string uuid = SystemInfo.deviceUniqueIdentifier;
         SwitchCharacter(time, uuid);
 
-        if (GameRoot.instance.platform == GameRoot.Platform.None)
+        if (GameRoot.instance.platform == PlatForm.editor)
             Debug.Log("Enter Toturial Six State");
         toturialTxt = ResLoad.LoadToturial("IntroTextThree").GetComponent<Text>();
         toturialTxt.text = UIMgr.multiLangDict["IDS_TUTORIAL_6"];
@@ -251,7 +251,7 @@ public class ToturialThreeState : GameState {
         OnEnter();
     }
     public override void OnEnter() {
-        if (GameRoot.instance.platform == GameRoot.Platform.None)
+        if (GameRoot.instance.platform == PlatForm.editor)
             Debug.Log("Enter Toturial Three State");
         blockWallOne = ResLoad.LoadToturial("ToturialWall");
         blockWallTwo = ResLoad.LoadToturial("ToturialWall");
@@ -320,7 +320,7 @@ public class ToturialTwoState : GameState {
         string uuid = SystemInfo.deviceUniqueIdentifier;
         PrepareToMove(time, uuid);
 
-        if (GameRoot.instance.platform == GameRoot.Platform.None)
+        if (GameRoot.instance.platform == PlatForm.editor)
             Debug.Log("Enter Toturial Two State");
         blockWallOne = ResLoad.LoadToturial("ToturialWall");
         blockWallTwo = ResLoad.LoadToturial("ToturialWall");

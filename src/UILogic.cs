@@ -63,7 +63,7 @@ public class UILogic {
         GameRoot.instance.curState.OnSwitch(GameStatus.Running);
         // Reads UIMgr.curPanel after OnSwitch, on the expectation that the switch has already made
         // the running panel current.
-        Transform runningPanel = UIMgr.curPanel;
+        Transform runningPanel = UIMgr.curPanel.transform;
         runningPanel.GetComponent<RunningPanelCpnt>().ResetLabel();
         return 1;
     }

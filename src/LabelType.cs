@@ -1,0 +1,8 @@
+/// <summary>
+/// 加分标签类型
+/// </summary>
+public enum LabelType
+{
+    PerfectMove,
+    ChangeMode,
+}
