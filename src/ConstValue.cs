@@ -18,7 +18,7 @@ public static class ConstValue
     public const float rayGreenAmend = 0.02f;
 
     //角色中心相对脚底的高度
-    public const float positionDelta = 0.29f;
+    public const float positionDelta = 0.27f;
     //两条平行绿色射线到中心的距离
     public const float positionDeltaDistanceBetween = 0.2f;
 }

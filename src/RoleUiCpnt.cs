@@ -43,7 +43,7 @@ public class RoleUiCpnt : MonoBehaviour {
             roleAnim.gameObject.SetActive(false);
             roleAnimShadow.gameObject.SetActive(true);
         }
-        txtBtnPurchase = view.btnRolePurchase.GetComponentInChildren<Text>();
+        txtBtnPurchase = view.btnRolePurchase.GetComponentInChildren<Text>(true);
 
         // The shared name and button start hidden; whichever item is centred turns them on in
         // Update.

@@ -183,9 +183,9 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray()) DestroyComponent(c);
             foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject, false);
-            if (top && go.transform.parent_ != null) go.transform.parent_.children.Remove(go.transform);
+            if (top && go.transform.parent_ != null) go.transform.parent_.children.RemoveAll(t => ReferenceEquals(t, go.transform));
             go.destroyed = true;
-            objects.Remove(go);
+            objects.RemoveAll(o => ReferenceEquals(o, go));
         }
 
         static void DestroyComponent(Component c)
@@ -199,7 +199,7 @@ namespace UnityEngine
                 CancelInvoke((MonoBehaviour)c, null);
             }
             c.destroyed = true;
-            if (!(c is Transform)) c.gameObject.components.Remove(c);
+            if (!(c is Transform)) c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
         }
 
         // ---- coroutines ----

@@ -39,7 +39,7 @@ namespace UnityEngine
         {
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
-            if (parent_ != null) parent_.children.Remove(this);
+            if (parent_ != null) parent_.children.RemoveAll(t => ReferenceEquals(t, this));
             parent_ = p;
             if (p != null) p.children.Add(this);
             if (worldPositionStays)
