@@ -95,7 +95,7 @@ public class DataProcess
         File.Delete(path);
         var fs = new FileInfo(path);
         var sw = fs.CreateText();
-        sw.WriteLine("03" + GameRoot.instance.testData.playedNum);
+        sw.WriteLine(DataSecurityEncrypt.DESEncrypt("03" + GameRoot.instance.testData.playedNum, key));
         sw.Dispose();
         sw.Close();
     }

@@ -82,6 +82,7 @@ public class MapMgr
         }
         // Tutorial maps are sorted by name so ToturialMap serves them in a fixed order.
         defaultList = defaultList.OrderBy(map => map.name).ToList();
+        if (GameRoot.instance.developMode == DevelopMode.Test) yield return InitOld();
         yield return "done";
     }
     /// <summary>

@@ -114,7 +114,11 @@ namespace UnityEngine
         static void Broadcast(string message)
         {
             foreach (MonoBehaviour b in Live())
-                if (!b.destroyed && b.isActiveAndEnabled) Call(b, message, null);
+            {
+                if (b.destroyed || !b.isActiveAndEnabled) continue;
+                if (!b.started) { b.started = true; Call(b, "Start", null); }
+                Call(b, message, null);
+            }
         }
 
         // ---- the frame ----
