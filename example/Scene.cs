@@ -61,8 +61,7 @@ static class Scene
     {
         d.androidLogoTime = 3;
         d.iphoneLogoTime = 3;
-        d.roleDefaultSpeed = d.roleGreenSpeed = 3f;
-        d.roleRedSpeed = d.roleYellowSpeed = d.roleBlueSpeed = d.rolePurpleSpeed = 3.5f;
+        d.roleDefaultSpeed = d.roleGreenSpeed = d.roleRedSpeed = d.roleYellowSpeed = d.roleBlueSpeed = d.rolePurpleSpeed = 2;
         d.roleDefaultAnimSpeed = d.roleGreenAnimSpeed = 1;
         d.roleRedAnimSpeed = d.roleYellowAnimSpeed = d.roleBlueAnimSpeed = d.rolePurpleAnimSpeed = 1.2f;
         d.cameraMenuSpeed = 0;
