@@ -233,14 +233,18 @@ namespace UnityEngine
     {
         static HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
 
+        static List<Collider2D> colliders = new List<Collider2D>();
+        static int collidersVersion = -1;
+        static readonly Dictionary<Type, bool> listens = new Dictionary<Type, bool>();
+
         static List<Collider2D> Colliders()
         {
-            List<Collider2D> list = new List<Collider2D>();
-            foreach (GameObject go in Engine.Objects())
-                if (go.activeInHierarchy)
-                    foreach (Collider2D c in go.GetComponents<Collider2D>())
-                        if (c.enabled) list.Add(c);
-            return list;
+            if (collidersVersion == Engine.version) return colliders;
+            colliders = new List<Collider2D>();
+            foreach (Component c in Engine.ActiveComponents())
+                if (c is Collider2D && !c.destroyed && ((Collider2D)c).enabled) colliders.Add((Collider2D)c);
+            collidersVersion = Engine.version;
+            return colliders;
         }
 
         /// <summary>The nearest box of a layer in the mask that the ray meets; a ray starting inside a box hits it.</summary>
@@ -276,26 +280,33 @@ namespace UnityEngine
 
         static bool Listens(GameObject go)
         {
-            foreach (Component c in go.GetComponents<MonoBehaviour>())
-                if (Engine.Method(c.GetType(), "OnTriggerEnter2D") != null || Engine.Method(c.GetType(), "OnTriggerStay2D") != null
-                    || Engine.Method(c.GetType(), "OnTriggerExit2D") != null) return true;
+            foreach (Component c in go.components)
+            {
+                bool yes;
+                Type t = c.GetType();
+                if (!listens.TryGetValue(t, out yes))
+                    listens[t] = yes = Engine.Method(t, "OnTriggerEnter2D") != null || Engine.Method(t, "OnTriggerStay2D") != null
+                        || Engine.Method(t, "OnTriggerExit2D") != null;
+                if (yes) return true;
+            }
             return false;
         }
 
         /// <summary>One physics step: trigger enter, stay and exit between a trigger box and another box.</summary>
         internal static void Step()
         {
-            List<Collider2D> all = Colliders();
-            List<Collider2D> listeners = all.FindAll(c => Listens(c.gameObject));
+            List<Collider2D> all = new List<Collider2D>(Colliders());
+            Rect2[] bounds = all.ConvertAll(c => c.Bounds()).ToArray();
             var now = new HashSet<Tuple<Collider2D, Collider2D>>();
-            foreach (Collider2D a in listeners)
+            for (int i = 0; i < all.Count; i++)
             {
-                Rect2 ra = a.Bounds();
-                foreach (Collider2D b in all)
+                Collider2D a = all[i];
+                if (!Listens(a.gameObject)) continue;
+                for (int j = 0; j < all.Count; j++)
                 {
-                    if (a == b || a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger)) continue;
+                    Collider2D b = all[j];
+                    if (i == j || !(a.isTrigger || b.isTrigger) || !bounds[i].Overlaps(bounds[j]) || ReferenceEquals(a.gameObject, b.gameObject)) continue;
                     var key = a.GetHashCode() < b.GetHashCode() ? Tuple.Create(a, b) : Tuple.Create(b, a);
-                    if (now.Contains(key) || !ra.Overlaps(b.Bounds())) continue;
                     now.Add(key);
                 }
             }

@@ -16,9 +16,13 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<InvokeCall> invokes = new List<InvokeCall>();
         static readonly List<Object> toDestroy = new List<Object>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
         static readonly List<Action> later = new List<Action>();
         static float fixedAccumulator;
+        static List<Component> active = new List<Component>();
+        static int activeVersion = -1;
+        /// <summary>Counts changes to the scene's objects and their active or enabled state.</summary>
+        internal static int version;
 
         /// <summary>Runs an action on the next frame, after that frame's Start calls.</summary>
         internal static void NextFrame(Action a) { later.Add(a); }
@@ -27,7 +31,7 @@ namespace UnityEngine
         /// <summary>Frames stepped so far.</summary>
         public static int frameCount { get; private set; }
 
-        internal static void Register(GameObject go) { objects.Add(go); }
+        internal static void Register(GameObject go) { objects.Add(go); version++; }
         internal static IEnumerable<GameObject> Objects()
         {
             foreach (GameObject go in objects.ToArray()) if (!go.destroyed) yield return go;
@@ -43,7 +47,7 @@ namespace UnityEngine
         // ---- messages ----
         internal static MethodInfo Method(Type type, string name)
         {
-            string key = type.FullName + ":" + name;
+            var key = Tuple.Create(type, name);
             MethodInfo m;
             if (methods.TryGetValue(key, out m)) return m;
             for (Type t = type; t != null && m == null; t = t.BaseType)
@@ -74,6 +78,7 @@ namespace UnityEngine
         internal static void Refresh(GameObject go)
         {
             if (go == null || go.isAsset) return;
+            version++;
             bool active = go.activeInHierarchy;
             foreach (Component c in go.components.ToArray())
             {
@@ -104,11 +109,27 @@ namespace UnityEngine
         static List<MonoBehaviour> Live()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (GameObject go in objects.ToArray())
-                if (!go.destroyed && go.activeInHierarchy)
-                    foreach (Component c in go.components.ToArray())
-                        if (c is MonoBehaviour && !c.destroyed && ((MonoBehaviour)c)._enabled) list.Add((MonoBehaviour)c);
+            foreach (Component c in ActiveComponents())
+                if (c is MonoBehaviour && !c.destroyed && ((MonoBehaviour)c)._enabled) list.Add((MonoBehaviour)c);
             return list;
+        }
+
+        /// <summary>The components of every active object, kept until the scene changes.</summary>
+        internal static List<Component> ActiveComponents()
+        {
+            if (activeVersion == version) return active;
+            active = new List<Component>();
+            foreach (GameObject go in objects)
+                if (go.transform.parent_ == null && go.activeSelf && !go.destroyed) CollectActive(go);
+            activeVersion = version;
+            return active;
+        }
+
+        static void CollectActive(GameObject go)
+        {
+            active.AddRange(go.components);
+            foreach (Transform child in go.transform.children)
+                if (child.gameObject.activeSelf && !child.destroyed) CollectActive(child.gameObject);
         }
 
         static void Broadcast(string message)
@@ -151,10 +172,8 @@ namespace UnityEngine
                 inFixedStep = false;
             }
             Broadcast("Update");
-            foreach (GameObject go in objects.ToArray())
-                if (!go.destroyed && go.activeInHierarchy)
-                    foreach (Animator a in go.GetComponents<Animator>())
-                        if (a.enabled) a.Advance(Time.deltaTime);
+            foreach (Component c in ActiveComponents().ToArray())
+                if (c is Animator && !c.destroyed && ((Animator)c).enabled) ((Animator)c).Advance(Time.deltaTime);
             RunInvokes();
             RunRoutines(false);
             Broadcast("LateUpdate");
@@ -178,6 +197,7 @@ namespace UnityEngine
                 Object o = toDestroy[0];
                 toDestroy.RemoveAt(0);
                 if (o.destroyed) continue;
+                version++;
                 if (o is GameObject) DestroyTree((GameObject)o, true);
                 else DestroyComponent((Component)o);
             }

@@ -71,7 +71,9 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p)
         {
-            Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, p);
+            Vector3 scaled = Vector3.Scale(localScale, p);
+            bool turned = localRotation.x != 0 || localRotation.y != 0 || localRotation.z != 0;
+            Vector3 local = localPosition + (turned ? localRotation * scaled : scaled);
             return parent_ == null ? local : parent_.TransformPoint(local);
         }
         public Vector3 InverseTransformPoint(Vector3 p)
