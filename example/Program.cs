@@ -146,6 +146,14 @@ static class Program
             Console.WriteLine("shown: " + go.name);
             foreach (Text text in go.GetComponentsInChildren<Text>())
                 if (text.text != "" && text.color.a > 0) Console.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
+            string images = string.Join(", ", go.GetComponentsInChildren<Image>().Select(i => i.name));
+            if (images != "") Console.WriteLine("  images: " + images);
+            foreach (Animator anim in go.GetComponentsInChildren<Animator>())
+            {
+                string state = anim.states.Count == 0 ? null : anim.states[0].name;
+                if (state != null && !anim.GetCurrentAnimatorStateInfo(0).IsName(state) && anim.GetCurrentAnimatorStateInfo(0).normalizedTime < 1)
+                    Console.WriteLine("  " + anim.name + " plays " + string.Join("", anim.states.ConvertAll(s => anim.GetCurrentAnimatorStateInfo(0).IsName(s.name) ? s.name : "")));
+            }
         }
         Transform menuBG = root.transform.Find("MenuPanel/BG");
         if (menuBG != null && menuBG.gameObject.activeInHierarchy)
