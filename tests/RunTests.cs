@@ -105,6 +105,18 @@ public class RunTests
     }
 
     [Fact]
+    public void VortexCarriesARoleAndTheFlowerLightOpensItsWalls()
+    {
+        string output = Play.Run(Start + "key W\nwait 1s\nkey D\nwait 1s\nkey W\nwait 3s\nshow\nkey D\nwait 3s\nshow\nkey W\nwait 2s\nshow\nquit\n", "--test");
+        string[] shows = Shows(output);
+        Assert.Contains("sound: vortex", shows[1]);
+        At(shows[1], "CatWhite", -710, 870);
+        At(shows[1], "CatBlack", 300, 870);
+        Assert.Contains("sound: flowerwall", shows[2]);
+        At(shows[3], "CatWhite", -300, 1572, "RoleVerticalMove");
+    }
+
+    [Fact]
     public void FallingBehindTheCameraOpensTheRevivePanel()
     {
         string[] shows = Shows(Play.Run(Start + "wait 10s\nshow\nwait 10s\nshow\nquit\n"));
