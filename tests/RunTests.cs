@@ -12,14 +12,6 @@ public class RunTests
         return output.Split("\nframe ");
     }
 
-    /// <summary>Asserts a role stands within 12 units of a cell's rest position, in the given state.</summary>
-    static void At(string show, string role, float x, float y, string state = "RoleIdle")
-    {
-        Match m = Regex.Match(show, "role " + role + @": at \((-?\d+), (-?\d+)\) (\w+)");
-        Assert.True(m.Success && System.Math.Abs(int.Parse(m.Groups[1].Value) - x) <= 12 && System.Math.Abs(int.Parse(m.Groups[2].Value) - y) <= 12
-            && m.Groups[3].Value == state, role + " not at (" + x + ", " + y + ") " + state + ": " + m.Value);
-    }
-
     static int Number(string show, string label)
     {
         return int.Parse(Regex.Match(show, label + @": (-?\d+)").Groups[1].Value);
@@ -30,8 +22,8 @@ public class RunTests
     {
         string[] shows = Shows(Play.Run(Start + "show\nwait 8s\nshow\nquit\n", "--seed 1"));
         Assert.Contains("state: RunningState", shows[1]);
-        At(shows[1], "CatWhite", -505, -359);
-        At(shows[1], "CatBlack", 505, -359);
+        Play.At(shows[1], "CatWhite", -505, -359);
+        Play.At(shows[1], "CatBlack", 505, -359);
         Assert.Matches(@"maps: initial@-512, green_\d@512, green_\d@1536\n", shows[1]);
         Assert.Matches(@"maps: initial@-512, green_\d@512, green_\d@1536, green_\d@2560\n", shows[2]);
         Assert.True(Number(shows[2], "camera y") > Number(shows[1], "camera y") + 400);
@@ -43,21 +35,21 @@ public class RunTests
     public void KeysMoveBothRolesMirroredUntilAWall()
     {
         string[] shows = Shows(Play.Run(Start + "key A\nwait 30\nshow\nkey W\nwait 1s\nshow\nkey D\nwait 1s\nshow\nquit\n"));
-        At(shows[1], "CatWhite", -505, -359);
+        Play.At(shows[1], "CatWhite", -505, -359);
         Assert.Contains("sound: blocked", shows[1]);
-        At(shows[2], "CatWhite", -505, -52);
-        At(shows[2], "CatBlack", 505, -52);
-        At(shows[3], "CatWhite", -300, -52);
-        At(shows[3], "CatBlack", 300, -52);
+        Play.At(shows[2], "CatWhite", -505, -52);
+        Play.At(shows[2], "CatBlack", 505, -52);
+        Play.At(shows[3], "CatWhite", -300, -52);
+        Play.At(shows[3], "CatBlack", 300, -52);
     }
 
     [Fact]
     public void SwipesMoveAndATapSwapsOnAndroid()
     {
         string[] shows = Shows(Play.Run(Start + "swipe up\nwait 1s\nshow\ntap\nwait 5\nshow\nquit\n", "--android"));
-        At(shows[1], "CatWhite", -505, -52);
-        At(shows[2], "CatWhite", 505, -52);
-        At(shows[2], "CatBlack", -505, -52);
+        Play.At(shows[1], "CatWhite", -505, -52);
+        Play.At(shows[2], "CatWhite", 505, -52);
+        Play.At(shows[2], "CatBlack", -505, -52);
         Assert.Contains("sound: swap", shows[2]);
     }
 
@@ -65,11 +57,26 @@ public class RunTests
     public void SwapHasACooldownAndWaitsWhilePaused()
     {
         string[] shows = Shows(Play.Run(Start + "key O\nshow\nkey O\nshow\nwait 1s\nkey Escape\nwait 5\nkey O\nshow\nquit\n"));
-        At(shows[1], "CatWhite", 505, -359);
+        Play.At(shows[1], "CatWhite", 505, -359);
         Assert.Contains("sound: swap", shows[1]);
-        At(shows[2], "CatWhite", 505, -359);
+        Play.At(shows[2], "CatWhite", 505, -359);
         Assert.Contains("state: PauseState", shows[3]);
-        At(shows[3], "CatWhite", 505, -359);
+        Play.At(shows[3], "CatWhite", 505, -359);
+    }
+
+    [Fact]
+    public void PerfectTurnCountsACombo()
+    {
+        const string turn = Start + "key W\nwait 1s\nkey D\nhold W\nwait 50\nshow\nwait 2s\nrelease W\nshow\nquit\n";
+        string[] shows = Shows(Play.Run(turn));
+        Assert.Contains("combos: 0", shows[2]);
+        Assert.DoesNotContain("Perfect Move", shows[1]);
+        string data = Play.NewDataFolder();
+        Play.Run(Play.Tutorial, "--release --android", data);
+        shows = Shows(Play.Run(turn, "", data));
+        Assert.Contains("Label: Perfect Move", shows[1]);
+        Assert.Contains("sound: perfect", shows[1]);
+        Assert.Contains("combos: 2", shows[2]);
     }
 
     [Fact]
@@ -95,12 +102,12 @@ public class RunTests
         Assert.Contains("sound: door", shows[1]);
         Assert.Contains("keys 0", shows[1]);
         Assert.Contains("sound: instant", shows[2]);
-        At(shows[3], "CatWhite", -300, -257);
+        Play.At(shows[3], "CatWhite", -300, -257);
         Assert.Contains("coins: 9", shows[3]);
 
         shows = Shows(Play.Run(Start + "key S\nwait 1s\nkey D\nwait 1s\nshow\nquit\n"));
-        At(shows[1], "CatWhite", -300, -461);
-        At(shows[1], "CatBlack", 505, -461);
+        Play.At(shows[1], "CatWhite", -300, -461);
+        Play.At(shows[1], "CatBlack", 505, -461);
         Assert.Contains("coins: 3", shows[1]);
     }
 
@@ -110,10 +117,10 @@ public class RunTests
         string output = Play.Run(Start + "key W\nwait 1s\nkey D\nwait 1s\nkey W\nwait 3s\nshow\nkey D\nwait 3s\nshow\nkey W\nwait 2s\nshow\nquit\n", "--test");
         string[] shows = Shows(output);
         Assert.Contains("sound: vortex", shows[1]);
-        At(shows[1], "CatWhite", -710, 870);
-        At(shows[1], "CatBlack", 300, 870);
+        Play.At(shows[1], "CatWhite", -710, 870);
+        Play.At(shows[1], "CatBlack", 300, 870);
         Assert.Contains("sound: flowerwall", shows[2]);
-        At(shows[3], "CatWhite", -300, 1572, "RoleVerticalMove");
+        Play.At(shows[3], "CatWhite", -300, 1572, "RoleVerticalMove");
     }
 
     [Fact]
