@@ -69,8 +69,8 @@ public class SmallComponentTests
             World.Frames(1);
             float z = button.transform.localEulerAngles.z;
             if (z > 180) z -= 360;
-            min = Mathf.Min(min, z);
-            max = Mathf.Max(max, z);
+            min = System.Math.Min(min, z);
+            max = System.Math.Max(max, z);
         }
         Assert.InRange(max, 20f, 21.5f);
         Assert.InRange(min, -21.5f, -20f);

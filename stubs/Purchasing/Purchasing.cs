@@ -19,12 +19,6 @@ namespace UnityEngine.Purchasing {
         /// this, for its own purchase; set it back to false afterwards.
         /// </summary>
         public static bool AnswerPaid;
-
-        /// <summary>
-        /// Localized price strings by product id, read when UnityPurchasing.Initialize builds the
-        /// products (a product without an entry gets ""). Filled by whoever sets up the scene.
-        /// </summary>
-        public static readonly Dictionary<string, string> LocalizedPrices = new Dictionary<string, string>();
     }
 
     public enum ProductType {
@@ -97,23 +91,13 @@ namespace UnityEngine.Purchasing {
         public ProductType type { get; private set; }
     }
 
-    public class ProductMetadata {
-        public ProductMetadata (string localizedPriceString) {
-            this.localizedPriceString = localizedPriceString;
-        }
-
-        public string localizedPriceString { get; set; }
-    }
-
     public class Product {
-        public Product (ProductDefinition definition, ProductMetadata metadata) {
+        public Product (ProductDefinition definition) {
             this.definition = definition;
-            this.metadata = metadata;
             availableToPurchase = true;
         }
 
         public ProductDefinition definition { get; private set; }
-        public ProductMetadata metadata { get; private set; }
         public bool availableToPurchase { get; set; }
     }
 
@@ -123,9 +107,6 @@ namespace UnityEngine.Purchasing {
         internal ProductCollection (List<Product> products) {
             this.products = products;
         }
-
-        /// <summary>All products, in the order they were added to the builder.</summary>
-        public Product[] all { get { return products.ToArray(); } }
 
         /// <summary>The product with this id (not store-specific id), or null.</summary>
         public Product WithID (string id) {
@@ -222,11 +203,8 @@ namespace UnityEngine.Purchasing {
                 return;
             }
             List<Product> products = new List<Product>();
-            foreach (ProductDefinition definition in builder.definitions) {
-                string price;
-                if (!StandInStore.LocalizedPrices.TryGetValue(definition.id, out price) || price == null) price = "";
-                products.Add(new Product(definition, new ProductMetadata(price)));
-            }
+            foreach (ProductDefinition definition in builder.definitions)
+                products.Add(new Product(definition));
             StandInStoreController controller = new StandInStoreController(listener, new ProductCollection(products));
             listener.OnInitialized(controller, new StandInExtensionProvider());
         }

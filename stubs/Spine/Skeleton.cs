@@ -63,12 +63,6 @@ namespace Spine {
         internal ExposedList<Bone> bones = new ExposedList<Bone>();
 
         public ExposedList<Bone> Bones { get { return bones; } }
-
-        public void SetBonesToSetupPose () {
-            Bone[] items = bones.Items;
-            for (int i = 0, n = bones.Count; i < n; i++)
-                items[i].SetToSetupPose();
-        }
     }
 
     /// <summary>

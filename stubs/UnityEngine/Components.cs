@@ -16,7 +16,6 @@ namespace UnityEngine
         public Color color = Color.white;
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         public void SetTextureOffset(string name, Vector2 offset) { offsets[name] = offset; }
-        public Vector2 GetTextureOffset(string name) { Vector2 v; offsets.TryGetValue(name, out v); return v; }
     }
 
     public class Renderer : Component
@@ -48,7 +47,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5;
         /// <summary>The first enabled camera of an active object tagged MainCamera.</summary>
         public static Camera main
         {
@@ -79,17 +77,13 @@ namespace UnityEngine
         public bool playOnAwake = true;
         public float spatialBlend;
         public AudioRolloffMode rolloffMode;
-        public float volume = 1;
-        public bool isPlaying { get; private set; }
         /// <summary>The clip most recently played by any source, and by any looping source.</summary>
         public static AudioClip lastPlayed, lastLooped;
         public void Play()
         {
-            isPlaying = clip != null;
             if (clip == null) return;
             if (loop) lastLooped = clip; else lastPlayed = clip;
         }
-        public void Stop() { isPlaying = false; }
     }
 
     public enum AudioRolloffMode { Logarithmic, Linear, Custom }
@@ -178,19 +172,16 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Legacy animation: remembers that it was played.</summary>
+    /// <summary>Legacy animation: plays nothing.</summary>
     public class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public bool Play() { isPlaying = true; return true; }
+        public bool Play() { return true; }
     }
 
     public class ParticleSystem : Component
     {
         public struct EmitParams { public void ResetPosition() { } }
         public int particleCount { get; private set; }
-        public void Play() { }
-        public void Stop() { }
         public void Clear() { particleCount = 0; }
         public void Emit(EmitParams emitParams, int count) { particleCount += count; }
     }

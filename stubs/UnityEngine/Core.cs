@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get { return Engine.inFixedStep ? fixedDeltaTime : frameDelta * timeScale; } }
-        public static float unscaledDeltaTime { get { return frameDelta; } }
         public static float time { get { return scaledTime; } }
         public static float timeSinceLevelLoad { get { return scaledTime; } }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
@@ -24,19 +23,16 @@ namespace UnityEngine
             scaledTime += dt * timeScale;
             unscaledTime += dt;
         }
-        internal static void AdvanceFixed() { }
     }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         static Touch[] current = new Touch[0];
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static int touchCount { get { return current.Length; } }
         public static Touch GetTouch(int index) { return current[index]; }
         public static Touch[] touches { get { return (Touch[])current.Clone(); } }
@@ -45,14 +41,13 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool pressed)
         {
             if (pressed && held.Add(key)) down.Add(key);
-            if (!pressed && held.Remove(key)) up.Add(key);
+            if (!pressed) held.Remove(key);
         }
         /// <summary>Player only: the touches of the next frame.</summary>
         public static void SetTouches(params Touch[] touches) { current = touches; }
         internal static void EndFrame()
         {
             down.Clear();
-            up.Clear();
         }
     }
 
@@ -61,7 +56,6 @@ namespace UnityEngine
         /// <summary>Where log lines go; the player's output by default.</summary>
         public static TextWriter output = Console.Out;
         public static void Log(object message) { output.WriteLine("[Log] " + message); }
-        public static void LogWarning(object message) { output.WriteLine("[Warning] " + message); }
         public static void LogError(object message) { output.WriteLine("[Error] " + message); }
         public static void LogException(Exception e) { output.WriteLine("[Exception] " + e); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }

@@ -166,7 +166,6 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 inFixedStep = true;
-                Time.AdvanceFixed();
                 Broadcast("FixedUpdate");
                 Physics2D.Step();
                 inFixedStep = false;
@@ -254,11 +253,6 @@ namespace UnityEngine
             return r.handle;
         }
 
-        internal static void StopCoroutine(Coroutine c)
-        {
-            foreach (Routine r in routines) if (r.handle == c) { r.done = true; r.handle.done = true; }
-        }
-
         internal static void StopCoroutines(MonoBehaviour owner)
         {
             if (owner == null) return;
@@ -318,11 +312,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(i => i.owner == owner && i.method == method);
         }
 
         static void RunInvokes()

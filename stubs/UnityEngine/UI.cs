@@ -28,8 +28,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { (listeners ?? (listeners = new List<UnityAction>())).Add(call); }
-        public void RemoveListener(UnityAction call) { if (listeners != null) listeners.Remove(call); }
-        public void RemoveAllListeners() { if (listeners != null) listeners.Clear(); }
         /// <summary>Persistent calls first, then runtime listeners, as Unity does.</summary>
         public void Invoke()
         {
@@ -49,7 +47,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
     public class Text : Graphic
@@ -62,7 +59,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
     }
 
     public class Selectable : Behaviour
@@ -87,7 +83,6 @@ namespace UnityEngine.UI
     public class ScrollRect : Behaviour
     {
         public RectTransform content;
-        public Vector2 velocity;
     }
 }
 
