@@ -8,16 +8,10 @@ public class PanelTests
     const string Fall = "wait 20s\n";
     const string Over = Start + "wait 1s\nkey Escape\nclick BtnHome\nwait 5\n";
 
-    static string[] Shows(string output)
-    {
-        Assert.DoesNotContain("[Exception]", output);
-        return output.Split("\nframe ");
-    }
-
     [Fact]
     public void ReviveByAdOrCoinsOrCloseIntoGameOver()
     {
-        string[] shows = Shows(Play.Run(Start + Fall + "click BtnReviveCoins\nwait 3\nshow\nclick BtnReviveShop\nwait 3\nshow\n"
+        string[] shows = Play.Shows(Play.Run(Start + Fall + "click BtnReviveCoins\nwait 3\nshow\nclick BtnReviveShop\nwait 3\nshow\n"
             + "click BtnShopBack\nwait 3\nclick BtnReviveAd\nwait 5\nshow\nquit\n"));
         Assert.Contains("shown: RevivePanel", shows[1]);
         Assert.Contains("IDS_COINS_NOT_ENOUGH plays coinsNotEnough", shows[1]);
@@ -25,7 +19,7 @@ public class PanelTests
         Assert.Contains("state: RunningState", shows[3]);
         Assert.Matches(@"role CatWhite: at \(-?\d+, \d+\) RoleIdle", shows[3]);
 
-        shows = Shows(Play.Run(Start + Fall + "click BtnReviveClose\nwait 3\nshow\nclick BtnWatchAd\nwait 5\nclick BtnRestart\n" + Fall
+        shows = Play.Shows(Play.Run(Start + Fall + "click BtnReviveClose\nwait 3\nshow\nclick BtnWatchAd\nwait 5\nclick BtnRestart\n" + Fall
             + "click BtnReviveCoins\nwait 5\nshow\nquit\n"));
         Assert.Contains("state: OverState", shows[1]);
         Assert.Contains("state: RunningState", shows[2]);
@@ -36,7 +30,7 @@ public class PanelTests
     [Fact]
     public void PauseResumesRestartsOrGoesHome()
     {
-        string[] shows = Shows(Play.Run(Start + "wait 1s\nkey Escape\nwait 30\nshow\nclick BtnResume\nwait 1s\nshow\n"
+        string[] shows = Play.Shows(Play.Run(Start + "wait 1s\nkey Escape\nwait 30\nshow\nclick BtnResume\nwait 1s\nshow\n"
             + "click BtnPause\nwait 3\nclick BtnPauseRestart\nwait 3\nshow\nkey Escape\nwait 3\nclick BtnHome\nwait 3\nshow\nquit\n"));
         int camera(string show) => int.Parse(Regex.Match(show, @"camera y: (\d+)").Groups[1].Value);
         Assert.Contains("state: PauseState", shows[1]);
@@ -55,7 +49,7 @@ public class PanelTests
         string output = Play.Run(Over + "show\nclick BtnWatchAd\nwait 5\nclick BtnHelp\nwait 3\nshow\nclick BtnHelpBack\nwait 3\nshow\n"
             + "click BtnSetting\nwait 3\nshow\nclick BtnSettingBack\nwait 3\nclick BtnShop\nwait 3\nshow\nclick BtnShopBack\nwait 3\n"
             + "click BtnRestart\nwait 3\nshow\nquit\n");
-        string[] shows = Shows(output);
+        string[] shows = Play.Shows(output);
         int meters = int.Parse(Regex.Match(shows[1], @"meters: (\d+)").Groups[1].Value);
         Assert.Contains("TotalScore: " + meters * 10, shows[1]);
         Assert.Contains("BestScore: Best " + meters * 10, shows[1]);
@@ -73,7 +67,7 @@ public class PanelTests
     [Fact]
     public void RolePickerBuysAndSelectsALockedRole()
     {
-        string[] shows = Shows(Play.Run(Over + "drag RoleContainer -400\nwait 1s\nclick BtnRolePurchase\nwait 3\nshow\n"
+        string[] shows = Play.Shows(Play.Run(Over + "drag RoleContainer -400\nwait 1s\nclick BtnRolePurchase\nwait 3\nshow\n"
             + "click BtnWatchAd\nwait 3\nclick BtnWatchAd\nwait 3\nclick BtnRolePurchase\nwait 3\nshow\nclick BtnRestart\nwait 3\nshow\nquit\n"));
         Assert.Contains("Price: 800", shows[1]);
         Assert.Contains("IDS_COINS_NOT_ENOUGH plays coinsNotEnough", shows[1]);
@@ -88,7 +82,7 @@ public class PanelTests
     {
         string output = Play.Run(Over + "click BtnSetting\nwait 3\nclick BtnSound\nclick BtnLanguage\nwait 3\nshow\nclick BtnLanguage\nwait 3\nshow\n"
             + "click BtnSettingRate\nclick BtnSettingBack\nwait 3\nshow\nquit\n");
-        string[] shows = Shows(output);
+        string[] shows = Play.Shows(output);
         Assert.Contains("(sound off)", shows[1]);
         Assert.Contains("IDS_SETTINGS: 设置", shows[1]);
         Assert.Contains("IDS_SETTINGS: Réglages", shows[2]);
@@ -101,7 +95,7 @@ public class PanelTests
     public void ShopShowsPricesAnswersUnpaidAndPaysForAnAd()
     {
         string output = Play.Run(Over + "click BtnShop\nwait 3\nshow\nclick BtnPack1\nwait 3\nclick BtnShopWatchAd\nwait 5\nclick BtnShopBack\nwait 3\nshow\nquit\n");
-        string[] shows = Shows(output);
+        string[] shows = Play.Shows(output);
         Assert.Contains("Price: $0.99", shows[1]);
         Assert.Contains("Price: $19.99", shows[1]);
         Assert.Contains("[SDK] StartPay", output);
@@ -115,7 +109,7 @@ public class PanelTests
     {
         string output = Play.Run(Over + "click BtnLeaderboard\nwait 5\nshow\nclick BtnWorld\nclick BtnCountry\nclick BtnFriends\nwait 3\n"
             + "click BtnLeaderboardBack\nwait 3\nshow\nquit\n");
-        string[] shows = Shows(output);
+        string[] shows = Play.Shows(output);
         int score = int.Parse(Regex.Match(output, @"PutLBoard 123, (\d+)").Groups[1].Value);
         Assert.True(output.IndexOf("[SDK] ShowLogin") < output.IndexOf("shown: LeaderboardPanel"));
         Assert.Contains("Rank: 1.\n  PlayerName: Local Player\n  Score: " + score, shows[1]);

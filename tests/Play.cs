@@ -17,6 +17,19 @@ static class Play
     /// <summary>The first Release play's tutorial, done by its swipes and tap (Android), then quit.</summary>
     public const string Tutorial = "wait 4s\nclick BtnStart\nwait 6s\nswipe up\nwait 1.5s\nswipe right\nwait 2s\nswipe up\nwait 2.5s\ntap\nwait 4.5s\nquit\n";
 
+    /// <summary>The screens that the player's show commands printed, after checking that no exception was logged.</summary>
+    public static string[] Shows(string output)
+    {
+        Assert.DoesNotContain("[Exception]", output);
+        return output.Split("\nframe ");
+    }
+
+    /// <summary>The number a show printed after a label, such as "coins".</summary>
+    public static int Number(string show, string label)
+    {
+        return int.Parse(Regex.Match(show, label + @": (-?\d+)").Groups[1].Value);
+    }
+
     /// <summary>Asserts a role stands within 12 units of a place, in the given state.</summary>
     public static void At(string show, string role, float x, float y, string state = "RoleIdle")
     {

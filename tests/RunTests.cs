@@ -6,35 +6,24 @@ public class RunTests
 {
     const string Start = "wait 4s\nclick BtnStart\nwait 30\n";
 
-    static string[] Shows(string output)
-    {
-        Assert.DoesNotContain("[Exception]", output);
-        return output.Split("\nframe ");
-    }
-
-    static int Number(string show, string label)
-    {
-        return int.Parse(Regex.Match(show, label + @": (-?\d+)").Groups[1].Value);
-    }
-
     [Fact]
     public void RunShowsRolesMapsAndClimbs()
     {
-        string[] shows = Shows(Play.Run(Start + "show\nwait 8s\nshow\nquit\n", "--seed 1"));
+        string[] shows = Play.Shows(Play.Run(Start + "show\nwait 8s\nshow\nquit\n", "--seed 1"));
         Assert.Contains("state: RunningState", shows[1]);
         Play.At(shows[1], "CatWhite", -505, -359);
         Play.At(shows[1], "CatBlack", 505, -359);
         Assert.Matches(@"maps: initial@-512, green_\d@512, green_\d@1536\n", shows[1]);
         Assert.Matches(@"maps: initial@-512, green_\d@512, green_\d@1536, green_\d@2560\n", shows[2]);
-        Assert.True(Number(shows[2], "camera y") > Number(shows[1], "camera y") + 400);
-        Assert.True(Number(shows[2], "meters") > Number(shows[1], "meters"));
-        Assert.True(Number(shows[2], "  Score") > Number(shows[1], "  Score"));
+        Assert.True(Play.Number(shows[2], "camera y") > Play.Number(shows[1], "camera y") + 400);
+        Assert.True(Play.Number(shows[2], "meters") > Play.Number(shows[1], "meters"));
+        Assert.True(Play.Number(shows[2], "  Score") > Play.Number(shows[1], "  Score"));
     }
 
     [Fact]
     public void KeysMoveBothRolesMirroredUntilAWall()
     {
-        string[] shows = Shows(Play.Run(Start + "key A\nwait 30\nshow\nkey W\nwait 1s\nshow\nkey D\nwait 1s\nshow\nquit\n"));
+        string[] shows = Play.Shows(Play.Run(Start + "key A\nwait 30\nshow\nkey W\nwait 1s\nshow\nkey D\nwait 1s\nshow\nquit\n"));
         Play.At(shows[1], "CatWhite", -505, -359);
         Assert.Contains("sound: blocked", shows[1]);
         Play.At(shows[2], "CatWhite", -505, -52);
@@ -46,7 +35,7 @@ public class RunTests
     [Fact]
     public void SwipesMoveAndATapSwapsOnAndroid()
     {
-        string[] shows = Shows(Play.Run(Start + "swipe up\nwait 1s\nshow\ntap\nwait 5\nshow\nquit\n", "--android"));
+        string[] shows = Play.Shows(Play.Run(Start + "swipe up\nwait 1s\nshow\ntap\nwait 5\nshow\nquit\n", "--android"));
         Play.At(shows[1], "CatWhite", -505, -52);
         Play.At(shows[2], "CatWhite", 505, -52);
         Play.At(shows[2], "CatBlack", -505, -52);
@@ -56,7 +45,7 @@ public class RunTests
     [Fact]
     public void SwapHasACooldownAndWaitsWhilePaused()
     {
-        string[] shows = Shows(Play.Run(Start + "key O\nshow\nkey O\nshow\nwait 1s\nkey Escape\nwait 5\nkey O\nshow\nquit\n"));
+        string[] shows = Play.Shows(Play.Run(Start + "key O\nshow\nkey O\nshow\nwait 1s\nkey Escape\nwait 5\nkey O\nshow\nquit\n"));
         Play.At(shows[1], "CatWhite", 505, -359);
         Assert.Contains("sound: swap", shows[1]);
         Play.At(shows[2], "CatWhite", 505, -359);
@@ -68,12 +57,12 @@ public class RunTests
     public void PerfectTurnCountsACombo()
     {
         const string turn = Start + "key W\nwait 1s\nkey D\nhold W\nwait 50\nshow\nwait 2s\nrelease W\nshow\nquit\n";
-        string[] shows = Shows(Play.Run(turn));
+        string[] shows = Play.Shows(Play.Run(turn));
         Assert.Contains("combos: 0", shows[2]);
         Assert.DoesNotContain("Perfect Move", shows[1]);
         string data = Play.NewDataFolder();
         Play.Run(Play.Tutorial, "--release --android", data);
-        shows = Shows(Play.Run(turn, "", data));
+        shows = Play.Shows(Play.Run(turn, "", data));
         Assert.Contains("Label: Perfect Move", shows[1]);
         Assert.Contains("sound: perfect", shows[1]);
         Assert.Contains("combos: 2", shows[2]);
@@ -82,7 +71,7 @@ public class RunTests
     [Fact]
     public void PowerColourChangesModeMusicAndMaps()
     {
-        string[] shows = Shows(Play.Run(Start + "key W\nwait 1s\nkey D\nhold W\nwait 3s\nrelease W\nshow\nkey D\nwait 10\nshow\nkey T\nshow\nquit\n", "--seed 3"));
+        string[] shows = Play.Shows(Play.Run(Start + "key W\nwait 1s\nkey D\nhold W\nwait 3s\nrelease W\nshow\nkey D\nwait 10\nshow\nkey T\nshow\nquit\n", "--seed 3"));
         Assert.Contains("mode: Green", shows[1]);
         Assert.Contains("music: green", shows[1]);
         string mode = Regex.Match(shows[2], @"mode: (\w+)").Groups[1].Value;
@@ -97,7 +86,7 @@ public class RunTests
     [Fact]
     public void CoinKeyDoorAndBlocksOfTheInitialMap()
     {
-        string[] shows = Shows(Play.Run(Start + "key W\nwait 1s\nshow\nkey D\nwait 2s\nshow\nkey S\nwait 2s\nshow\nquit\n"));
+        string[] shows = Play.Shows(Play.Run(Start + "key W\nwait 1s\nshow\nkey D\nwait 2s\nshow\nkey S\nwait 2s\nshow\nquit\n"));
         Assert.Contains("coins: 6", shows[1]);
         Assert.Contains("sound: door", shows[1]);
         Assert.Contains("keys 0", shows[1]);
@@ -105,7 +94,7 @@ public class RunTests
         Play.At(shows[3], "CatWhite", -300, -257);
         Assert.Contains("coins: 9", shows[3]);
 
-        shows = Shows(Play.Run(Start + "key S\nwait 1s\nkey D\nwait 1s\nshow\nquit\n"));
+        shows = Play.Shows(Play.Run(Start + "key S\nwait 1s\nkey D\nwait 1s\nshow\nquit\n"));
         Play.At(shows[1], "CatWhite", -300, -461);
         Play.At(shows[1], "CatBlack", 505, -461);
         Assert.Contains("coins: 3", shows[1]);
@@ -115,7 +104,7 @@ public class RunTests
     public void VortexCarriesARoleAndTheFlowerLightOpensItsWalls()
     {
         string output = Play.Run(Start + "key W\nwait 1s\nkey D\nwait 1s\nkey W\nwait 3s\nshow\nkey D\nwait 3s\nshow\nkey W\nwait 2s\nshow\nquit\n", "--test");
-        string[] shows = Shows(output);
+        string[] shows = Play.Shows(output);
         Assert.Contains("sound: vortex", shows[1]);
         Play.At(shows[1], "CatWhite", -710, 870);
         Play.At(shows[1], "CatBlack", 300, 870);
@@ -126,7 +115,7 @@ public class RunTests
     [Fact]
     public void FallingBehindTheCameraOpensTheRevivePanel()
     {
-        string[] shows = Shows(Play.Run(Start + "wait 10s\nshow\nwait 10s\nshow\nquit\n"));
+        string[] shows = Play.Shows(Play.Run(Start + "wait 10s\nshow\nwait 10s\nshow\nquit\n"));
         Assert.Contains("state: RunningState", shows[1]);
         Assert.Contains("state: ReviveState", shows[2]);
         Assert.Contains("shown: RevivePanel", shows[2]);

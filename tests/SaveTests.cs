@@ -8,11 +8,6 @@ using Xunit;
 /// back by DataProcess.LoadData at the next boot.</summary>
 public class SaveTests
 {
-    static int Number(string show, string label)
-    {
-        return int.Parse(Regex.Match(show, label + @": (-?\d+)").Groups[1].Value);
-    }
-
     [Fact]
     public void CoinsBestScoreRoleAndLanguageSurviveARestart()
     {
@@ -21,15 +16,14 @@ public class SaveTests
             + "click BtnWatchAd\nwait 1s\nclick BtnWatchAd\nwait 1s\ndrag RoleContainer -300\nwait 1s\nclick BtnRolePurchase\nwait 1s\n"
             + "click BtnSetting\nwait 5\nclick BtnLanguage\nwait 5\nclick BtnSettingBack\nwait 5\nshow\nquit\n", "", data);
         Assert.Contains("RoleName: 熊猫", first);
-        string[] s = first.Split("\nframe ");
-        int coins = Number(s[1], "coins"), best = Number(s[1], "best");
+        string[] s = Play.Shows(first);
+        int coins = Play.Number(s[1], "coins"), best = Play.Number(s[1], "best");
         Assert.True(coins > 0 && best > 0, s[1]);
 
         string next = Play.Run("wait 4s\nshow\nclick BtnStart\nwait 5\nshow\nquit\n", "", data);
-        Assert.DoesNotContain("[Exception]", next);
-        s = next.Split("\nframe ");
-        Assert.Equal(coins, Number(s[1], "coins"));
-        Assert.Equal(best, Number(s[1], "best"));
+        s = Play.Shows(next);
+        Assert.Equal(coins, Play.Number(s[1], "coins"));
+        Assert.Equal(best, Play.Number(s[1], "best"));
         Assert.Contains("IDS_START: 开始", s[1]);
         Assert.Contains("role PandaWhite", s[2]);
     }

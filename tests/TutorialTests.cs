@@ -12,8 +12,7 @@ public class TutorialTests
         string output = Play.Run("wait 4s\nclick BtnStart\nwait 30\nshow\nwait 30\nshow\nwait 5s\nswipe down\nwait 30\nshow\n"
             + "swipe up\nwait 1.5s\nshow\nswipe right\nwait 2s\nshow\nswipe up\nwait 2.5s\nshow\ntap\nwait 1.5s\nshow\nwait 3s\nshow\nquit\n",
             "--release --android", data);
-        Assert.DoesNotContain("[Exception]", output);
-        string[] s = output.Split("\nframe ");
+        string[] s = Play.Shows(output);
         // 1: camera stopped, the text only after 0.7 s.
         Assert.Contains("state: ToturialOneState", s[1]);
         Assert.DoesNotContain("IntroTextThree", s[1]);
