@@ -61,7 +61,9 @@ static class Scene
     {
         d.androidLogoTime = 3;
         d.iphoneLogoTime = 3;
-        d.roleDefaultSpeed = d.roleGreenSpeed = d.roleRedSpeed = d.roleYellowSpeed = d.roleBlueSpeed = d.rolePurpleSpeed = 2;
+        d.roleDefaultSpeed = d.roleGreenSpeed = d.roleRedSpeed = d.roleYellowSpeed = d.rolePurpleSpeed = 2;
+        // Blue's wider probes leave less room for the overshoot of a stop, so its roles go slower.
+        d.roleBlueSpeed = 1.5f;
         d.roleDefaultAnimSpeed = d.roleGreenAnimSpeed = 1;
         d.roleRedAnimSpeed = d.roleYellowAnimSpeed = d.roleBlueAnimSpeed = d.rolePurpleAnimSpeed = 1.2f;
         d.cameraMenuSpeed = 0;
