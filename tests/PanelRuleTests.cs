@@ -10,17 +10,9 @@ using Xunit;
 [Collection("In-process game")]
 public class PanelRuleTests
 {
-    /// <summary>The world and the scene's "SDK" object (kept for the process: UILogic holds the first one).</summary>
     static GameDataBase Data()
     {
-        GameRoot root = World.Root;
-        if (GameObject.Find("SDK") == null)
-        {
-            GameObject sdk = new GameObject("SDK");
-            sdk.AddComponent<SDKMethodCallBack>();
-            sdk.AddComponent<Purchaser>();
-        }
-        return root.testData;
+        return World.Root.testData;
     }
 
     static GameObject Open(string prefab)
@@ -143,7 +135,7 @@ public class PanelRuleTests
         GameObject panel = Open("LeaderboardPanel");
         Transform t = panel.transform;
         Transform content = t.Find("4To50/Scroll View/Viewport/Content");
-        GameObject sdk = GameObject.Find("SDK");
+        GameObject sdk = World.Sdk.gameObject;
         try
         {
             sdk.SendMessage("GetQueryForBoardWorldResult", Board("Me", 9, 420, "Ann", "Bob", "Cid", "Dee", "Eve", "Fay", "Gus"));

@@ -93,13 +93,6 @@ public class SmallComponentTests
     public void BonusLabelVanishesASecondAfterTheLastBonus()
     {
         GameRoot root = World.Root;
-        // The panel's language switch reaches UILogic, whose first use looks up the scene's "SDK".
-        if (GameObject.Find("SDK") == null)
-        {
-            GameObject sdk = new GameObject("SDK");
-            sdk.AddComponent<SDKMethodCallBack>();
-            sdk.AddComponent<Purchaser>();
-        }
         GameObject shown = UIMgr.curPanel;
         root.testData.language = (int)SystemLanguage.English;
         GameObject panel = ResLoad.LoadUI("Panel/RunningPanel");

@@ -7,23 +7,10 @@ using Xunit;
 [Collection("In-process game")]
 public class TestComponentTests
 {
-    /// <summary>The scene's "SDK" object; kept for the process, as UILogic holds on to the first one.</summary>
-    static SDKMethodCallBack Sdk()
-    {
-        GameObject sdk = GameObject.Find("SDK");
-        if (sdk == null)
-        {
-            sdk = new GameObject("SDK");
-            sdk.AddComponent<SDKMethodCallBack>();
-            sdk.AddComponent<Purchaser>();
-        }
-        return sdk.GetComponent<SDKMethodCallBack>();
-    }
-
     [Fact]
     public void PutsScoresQueriesTheThreeBoardsAndSignsIn()
     {
-        SDKMethodCallBack sdk = Sdk();
+        SDKMethodCallBack sdk = World.Sdk;
         Test test = new GameObject("Test").AddComponent<Test>();
         var answers = new List<string>();
         bool? login = null;

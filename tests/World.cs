@@ -8,7 +8,7 @@ public class InProcessGame { }
 
 /// <summary>
 /// The scene objects the game's code looks up, built once per process: "Canvas" with GameRoot
-/// (kept disabled, so its Start never boots the whole game), a main camera, audio, and the
+/// (kept disabled, so its Start never boots the whole game), a main camera, audio, "SDK", and the
 /// in-process player loop for tests that need frames.
 /// </summary>
 static class World
@@ -34,8 +34,18 @@ static class World
             root.mainCamera.enabled = false;
             AudioMgr.Init();
             AudioMgr.SwitchSound(true);
+            // Kept for the process: UILogic holds on to the first "SDK" it finds.
+            GameObject sdk = new GameObject("SDK");
+            sdk.AddComponent<SDKMethodCallBack>();
+            sdk.AddComponent<Purchaser>();
             return root;
         }
+    }
+
+    /// <summary>The scene's "SDK" object, where the Android stand-in sends its answers.</summary>
+    public static SDKMethodCallBack Sdk
+    {
+        get { return Root != null ? GameObject.Find("SDK").GetComponent<SDKMethodCallBack>() : null; }
     }
 
     public static void Frames(int count)
