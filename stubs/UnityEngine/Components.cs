@@ -47,18 +47,20 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        /// <summary>The first enabled camera of an active object tagged MainCamera.</summary>
+        static Camera found;
+        static int foundVersion = -1;
+
+        /// <summary>The first enabled camera of an active object tagged MainCamera, looked up again when the scene changes.</summary>
         public static Camera main
         {
             get
             {
-                foreach (GameObject go in Engine.Objects())
-                    if (go.tag == "MainCamera" && go.activeInHierarchy)
-                    {
-                        Camera c = go.GetComponent<Camera>();
-                        if (c != null && c.enabled) return c;
-                    }
-                return null;
+                if (foundVersion == Engine.version && found != null) return found;
+                found = null;
+                foreach (Component c in Engine.ActiveComponents())
+                    if (c is Camera && !c.destroyed && ((Camera)c).enabled && c.gameObject.tag == "MainCamera") { found = (Camera)c; break; }
+                foundVersion = Engine.version;
+                return found;
             }
         }
     }
