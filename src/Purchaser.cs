@@ -59,6 +59,12 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
         var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
 
+        builder.AddProduct(kProductIDNonConsumable, ProductType.NonConsumable, new IDs
+        {
+            { kProductNameAppleNonConsumable, AppleAppStore.Name },
+            { kProductNameGooglePlayNonConsumable, GooglePlay.Name },
+        });
+
         builder.AddProduct(kProductIDConsumable_2, ProductType.Consumable, new IDs
         {
             { kProductNameGooglePlayNonConsumable_2, GooglePlay.Name },

@@ -3,10 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the panels rest on (jobs 10-16), called in the test process.</summary>
+/// <summary>The rules the panels rest on (jobs 2 and 10-16), called in the test process.</summary>
 [Collection("In-process game")]
 public class PanelRuleTests
 {
@@ -57,6 +58,39 @@ public class PanelRuleTests
             Debug.output = output;
             d.meters = saved[0]; d.totalComboHit = saved[1]; d.changeModeNum = saved[2]; d.topScore = saved[3]; d.totalScore = saved[4];
             if (hadPost) AndroidActivity.bestScores["123"] = posted; else AndroidActivity.bestScores.Remove("123");
+        }
+    }
+
+    [Fact]
+    public void NoAdsBoughtPaidIsSavedAndASecondClickShowsTheTipInsteadOfBuyingAgain()
+    {
+        GameDataBase d = Data();
+        bool purchaseAD = d.purchaseAD;
+        GameObject panel = Open("MenuPanel");
+        try
+        {
+            MenuPanelCpnt menu = panel.GetComponent<MenuPanelCpnt>();
+            d.purchaseAD = false;
+            DataProcess.SaveData();
+            StandInStore.AnswerPaid = true;
+            Assert.True(menu.btnNoAds.Click());
+            StandInStore.AnswerPaid = false;
+            Assert.True(d.purchaseAD);
+            Assert.False(menu.adsPurchasedTip.activeSelf);
+            d.purchaseAD = false;
+            DataProcess.LoadData();
+            Assert.True(d.purchaseAD);
+
+            Assert.True(menu.btnNoAds.Click());
+            Assert.True(menu.adsPurchasedTip.activeSelf);
+            Assert.True(d.purchaseAD);
+        }
+        finally
+        {
+            StandInStore.AnswerPaid = false;
+            d.purchaseAD = purchaseAD;
+            Object.Destroy(panel);
+            World.Frames(1);
         }
     }
 

@@ -8,8 +8,8 @@ public class InProcessGame { }
 
 /// <summary>
 /// The scene objects the game's code looks up, built once per process: "Canvas" with GameRoot
-/// (kept disabled, so its Start never boots the whole game), a main camera, audio, "SDK", and the
-/// in-process player loop for tests that need frames.
+/// (kept disabled, so its Start never boots the whole game) and Purchaser, a main camera, audio,
+/// "SDK", and the in-process player loop for tests that need frames.
 /// </summary>
 static class World
 {
@@ -24,6 +24,7 @@ static class World
             canvas.AddComponent<RectTransform>().localScale = Vector3.one * (0.5f / 102.4f);
             root = canvas.AddComponent<GameRoot>();
             root.enabled = false;
+            canvas.AddComponent<Purchaser>();
             foreach (var f in typeof(GameDataBase).GetFields())
                 if (f.FieldType == typeof(AudioClip)) f.SetValue(root.testData, new AudioClip { name = f.Name });
             GameObject camera = new GameObject("Main Camera");

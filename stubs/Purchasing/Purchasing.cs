@@ -49,9 +49,13 @@ namespace UnityEngine.Purchasing {
         AppNotKnown
     }
 
-    /// <summary>Store name constant used as a key in IDs.</summary>
+    /// <summary>Store name constants used as keys in IDs.</summary>
     public static class GooglePlay {
         public const string Name = "GooglePlay";
+    }
+
+    public static class AppleAppStore {
+        public const string Name = "AppleAppStore";
     }
 
     /// <summary>
