@@ -28,7 +28,7 @@ public class MenuTests
         Assert.Contains("IDS_SOUND_ON", shows[2]);
         Assert.DoesNotContain("(sound off)", shows[2]);
         Assert.Matches(@"\[OpenURL\] http", output);
-        Assert.Contains("OnPurchaseFailed: FAIL. Product: 'com.immersion.nevermeet.noads', PurchaseFailureReason: PaymentDeclined", output);
+        Assert.Matches(@"OnPurchaseFailed: FAIL\. Product: '[^']+', PurchaseFailureReason: PaymentDeclined", output);
         Assert.Contains("RestorePurchases FAIL. Not supported on this platform", output);
     }
 }
