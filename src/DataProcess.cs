@@ -60,29 +60,36 @@ public class DataProcess
         var sr = fs.OpenText();
         while (!sr.EndOfStream)
         {
-            string content = DataSecurityEncrypt.DESDecrypt(sr.ReadLine(), key);
-            int caseFlag = int.Parse(content.Substring(0, 2));
-            switch (caseFlag)
+            // A line that does not decrypt or parse is skipped, and the rest still load.
+            try
             {
-                case 0: GameRoot.instance.testData.topScore = int.Parse(content.Substring(2)); break;
-                case 1: GameRoot.instance.testData.topMeter = int.Parse(content.Substring(2)); break;
-                case 2: GameRoot.instance.testData.coinNum = int.Parse(content.Substring(2)); break;
-                case 3: GameRoot.instance.testData.playedNum = int.Parse(content.Substring(2)); break;
-                case 4: GameRoot.instance.testData.purchaseAD = bool.Parse(content.Substring(2)); break;
-                case 5:
-                    int id = int.Parse(content.Substring(2, 3));
-                    for (int i = 0; i < GameRoot.instance.roleList.Count; i++)
-                    {
-                        if (GameRoot.instance.roleList[i].id == id)
+                string content = DataSecurityEncrypt.DESDecrypt(sr.ReadLine(), key);
+                int caseFlag = int.Parse(content.Substring(0, 2));
+                switch (caseFlag)
+                {
+                    case 0: GameRoot.instance.testData.topScore = int.Parse(content.Substring(2)); break;
+                    case 1: GameRoot.instance.testData.topMeter = int.Parse(content.Substring(2)); break;
+                    case 2: GameRoot.instance.testData.coinNum = int.Parse(content.Substring(2)); break;
+                    case 3: GameRoot.instance.testData.playedNum = int.Parse(content.Substring(2)); break;
+                    case 4: GameRoot.instance.testData.purchaseAD = bool.Parse(content.Substring(2)); break;
+                    case 5:
+                        int id = int.Parse(content.Substring(2, 3));
+                        for (int i = 0; i < GameRoot.instance.roleList.Count; i++)
                         {
-                            GameRoot.instance.roleList[i].enabled = byte.Parse(content.Substring(5, 1));
-                            GameRoot.instance.roleList[i].active = byte.Parse(content.Substring(6, 1));
+                            if (GameRoot.instance.roleList[i].id == id)
+                            {
+                                GameRoot.instance.roleList[i].enabled = byte.Parse(content.Substring(5, 1));
+                                GameRoot.instance.roleList[i].active = byte.Parse(content.Substring(6, 1));
+                            }
                         }
-                    }
-                    break;
-                case 6: GameRoot.instance.testData.language = int.Parse(content.Substring(2)); break;
-                case 7: GameRoot.instance.testData.tipClickedBool = bool.Parse(content.Substring(2)); break;
-                default: break;
+                        break;
+                    case 6: GameRoot.instance.testData.language = int.Parse(content.Substring(2)); break;
+                    case 7: GameRoot.instance.testData.tipClickedBool = bool.Parse(content.Substring(2)); break;
+                    default: break;
+                }
+            }
+            catch (Exception)
+            {
             }
         }
         sr.Close();
@@ -92,9 +99,9 @@ public class DataProcess
     //保存已玩经过静态数据
     public static void SaveLearningData()
     {
-        File.Delete(path);
+        // Appended to the save: LoadData reads the lines in order, so this play count wins.
         var fs = new FileInfo(path);
-        var sw = fs.CreateText();
+        var sw = fs.AppendText();
         sw.WriteLine(DataSecurityEncrypt.DESEncrypt("03" + GameRoot.instance.testData.playedNum, key));
         sw.Dispose();
         sw.Close();
@@ -112,7 +119,7 @@ public class DataProcess
         Dictionary<byte, string> line0List = new Dictionary<byte, string>();  // 标题内容列表
         RoleData script;
 
-        lines = content.Split('\r');
+        lines = content.TrimEnd('\r', '\n').Split('\r');
 
         for (int i = 0; i < lines.Length; i++)
         {
@@ -165,7 +172,7 @@ public class DataProcess
         int keyNoField = 0;  // 关键词所在的列
         byte keepMarksTime = 0; //保存分割次数，3次则分割完毕
 
-        lines = content.Split('\n');
+        lines = content.TrimEnd('\r', '\n').Split('\n');
 
         for (int i = 0; i < lines.Length; i++)
         {
@@ -285,12 +292,12 @@ public class DataProcess
                         }
                         else if ((singles[j].EndsWith("\"") || singles[j].EndsWith(string.Empty)) && !singles[j].EndsWith("\"\"") && !singles[j].EndsWith("\"\"\""))
                         {
-                            mutilLanguageContentList[mutilLanguageContentList.Count - 1] += singles[j];
+                            mutilLanguageContentList[mutilLanguageContentList.Count - 1] += "," + singles[j];
                             keepMarksTime = 0;
                         }
                         else
                         {
-                            mutilLanguageContentList[mutilLanguageContentList.Count - 1] += singles[j];
+                            mutilLanguageContentList[mutilLanguageContentList.Count - 1] += "," + singles[j];
                             keepMarksTime++;
                         }
                     }
@@ -300,7 +307,7 @@ public class DataProcess
                     }
                     else
                     {
-                        mutilLanguageContentList[mutilLanguageContentList.Count - 1] += singles[j];
+                        mutilLanguageContentList[mutilLanguageContentList.Count - 1] += "," + singles[j];
                         keepMarksTime++;
                     }
                 }

@@ -59,6 +59,13 @@ public class SaveLineTests
             Assert.Equal(new object[] { 4321, 57, 1006, 12, true, (int)SystemLanguage.ChineseSimplified, true },
                 new object[] { d.topScore, d.topMeter, d.coinNum, d.playedNum, d.purchaseAD, d.language, d.tipClickedBool });
             Assert.Equal(new[] { 1, 0, 1, 1 }, new[] { cat.enabled, cat.active, panda.enabled, panda.active }.Select(b => (int)b));
+
+            // The tutorial's save of the play count keeps the rest of the save.
+            d.playedNum = 13;
+            DataProcess.SaveLearningData();
+            d.coinNum = d.playedNum = 0;
+            DataProcess.LoadData();
+            Assert.Equal(new[] { 1006, 13 }, new[] { d.coinNum, d.playedNum });
         }
         finally
         {
