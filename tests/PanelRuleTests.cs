@@ -305,4 +305,52 @@ public class PanelRuleTests
             World.Frames(1);
         }
     }
+
+    /// <summary>Music asked for while the sound is off starts when the sound is turned back on.</summary>
+    [Fact]
+    public void SoundTurnedOnPlaysTheMusicAskedForWhileItWasOff()
+    {
+        Data();
+        try
+        {
+            AudioMgr.PlayMenuBGM();
+            AudioMgr.SwitchSound(false);
+            AudioMgr.PlayFailurBGM();
+            Assert.Same(AudioMgr.GetAudioClip(AudioCategory.menuBGM), AudioSource.lastLooped);
+            AudioMgr.SwitchSound(true);
+            Assert.Same(AudioMgr.GetAudioClip(AudioCategory.failurBGM), AudioSource.lastLooped);
+        }
+        finally { AudioMgr.SwitchSound(true); }
+    }
+
+    /// <summary>The role and text tables as a spreadsheet saves them: each may end with a line
+    /// break, and a quoted text keeps its commas.</summary>
+    [Fact]
+    public void TablesMayEndWithALineBreakAndQuotedTextsKeepTheirCommas()
+    {
+        Data();
+        List<RoleData> roles = GameRoot.instance.roleList;
+        var saved = roles.ToList();
+        string root = Resources.root;
+        Resources.root = Play.NewDataFolder();
+        Directory.CreateDirectory(Path.Combine(Resources.root, "CSV"));
+        File.WriteAllText(Path.Combine(Resources.root, "CSV", "Role.csv"), "id,name,usable,price\r\n1,Cat,1,0\r\n2,Panda,1,800\r\n");
+        File.WriteAllText(Path.Combine(Resources.root, "CSV", "Multilanguage.csv"),
+            "IDS,FR,EN\nIDS_A,\"Bonjour, le monde\",\"Hello, world, again\"\nIDS_B,Oui,Yes\n");
+        try
+        {
+            roles.Clear();
+            DataProcess.LoadRoleCsv();
+            Assert.Equal(new[] { "Cat", "Panda" }, roles.Select(r => r.name));
+            Dictionary<string, string> texts = DataProcess.LoadMultiLang(SystemLanguage.English);
+            Assert.Contains("Hello, world, again", texts["IDS_A"]);
+            Assert.Equal("Yes", texts["IDS_B"]);
+        }
+        finally
+        {
+            Resources.root = root;
+            roles.Clear();
+            roles.AddRange(saved);
+        }
+    }
 }
