@@ -111,6 +111,12 @@ public class AudioMgr
         bgm.mute = !soundEnable;
         _isSoundOn = soundEnable;
         AudioListener.volume = soundEnable ? 1 : 0;
+        // Music asked for while the sound was off was never started.
+        if (soundEnable && !bgm.isPlaying)
+        {
+            bgm.Play();
+            curClip = bgm.clip;
+        }
     }
 
     /// <summary>

@@ -81,9 +81,13 @@ namespace UnityEngine
         public AudioRolloffMode rolloffMode;
         /// <summary>The clip most recently played by any source, and by any looping source.</summary>
         public static AudioClip lastPlayed, lastLooped;
+        AudioClip playing;
+        /// <summary>Assigning another clip stops the one playing, as in Unity.</summary>
+        public bool isPlaying { get { return playing != null && playing == clip; } }
         public void Play()
         {
             if (clip == null) return;
+            playing = clip;
             if (loop) lastLooped = clip; else lastPlayed = clip;
         }
     }
