@@ -64,16 +64,14 @@ public class CubeManager
     public static GameObject CreateCube(CubeType type)
     {
         GameObject cube = null;
-        // This checks how many types the hidden pool holds, not how many blocks are hidden of this
-        // type; an absent type throws and an empty list throws on index 0.
-        if (hiddenCubePool.Count > 0)
+        if (hiddenCubePool.ContainsKey(type) && hiddenCubePool[type].Count > 0)
         {
             cube = hiddenCubePool[type][0];
             visibleCubePool[type].Add(cube);
             hiddenCubePool[type].RemoveAt(0);
             cube.SetActive(true);
         }
-        // Null when no hidden blocks exist at all; callers must handle it.
+        // Null when no block of this type is hidden; callers must handle it.
         return (cube);
     }
     /// <summary>

@@ -11,12 +11,15 @@ public class LabelCpnt : MonoBehaviour
 
     public bool isDying = false;
 
+    RunningPanelCpnt runningPanel;
+
     void Start()
     {
         // It subscribes only if the current panel is a running panel.
         if (UIMgr.curPanel.GetComponent<RunningPanelCpnt>())
         {
-            UIMgr.curPanel.GetComponent<RunningPanelCpnt>().labelEvent += StartVanish;
+            runningPanel = UIMgr.curPanel.GetComponent<RunningPanelCpnt>();
+            runningPanel.labelEvent += StartVanish;
         }
     }
 
@@ -36,7 +39,10 @@ public class LabelCpnt : MonoBehaviour
 
     void OnDestroy()
     {
-        // This unsubscribes without checking whether curPanel is still a running panel.
-        UIMgr.curPanel.GetComponent<RunningPanelCpnt>().labelEvent -= StartVanish;
+        // Unsubscribes from the panel it subscribed to, whichever panel is current now.
+        if (runningPanel)
+        {
+            runningPanel.labelEvent -= StartVanish;
+        }
     }
 }

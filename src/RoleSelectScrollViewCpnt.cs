@@ -85,7 +85,7 @@ public class RoleSelectScrollViewCpnt : MonoBehaviour
             else
             {
                 childOffset += child.sizeDelta.x / 2;
-                child.anchoredPosition = new Vector2(roleImageDistance + childOffset - fullDistance, 0);
+                child.anchoredPosition = new Vector2(roleImageDistance * i + childOffset - fullDistance, 0);
             }
             // Container x that puts this item at the centre; with width 600, item 0 at -300 gives
             // 0 and the last at +300 gives -600.

@@ -51,9 +51,7 @@ public class SDKInsertMethod
 
     public void DoAppInvites(string setupPath, string previewImagePath)
     {
-        string setupUrl = "https://fb.me/YOUR_APP_LINK_ID";
-        string previewImageUrl = "https://ss0.bdstatic.com/5aV1bjqh_Q23odCf/static/superman/img/logo/bd_logo1_31bdc765.png";
-        UseAndroidMethod("DoAppInvites", setupUrl, previewImageUrl);
+        UseAndroidMethod("DoAppInvites", setupPath, previewImagePath);
     }
 
     /// <summary>
