@@ -70,7 +70,7 @@ public class CameraCpnt : MonoBehaviour
             else
             {
                 Vector3 temp = transform.position;
-                temp.y = Mathf.MoveTowards(temp.y, revivePos.y, reviveMoveSpeed);
+                temp.y = Mathf.MoveTowards(temp.y, revivePos.y, reviveMoveSpeed * Time.deltaTime);
                 transform.position = temp;
             }
         }

@@ -301,14 +301,14 @@ public class MapMgr
         for (int i = 0; i < normalCount; i++)
         {
             int k = 50;
-            if (k == 0 && GameRoot.instance.platform == PlatForm.editor)
-            {
-                Debug.LogError("普通难度地图数量不够");
-
-            }
             while (k > 0)
             {
                 k--;
+                if (k == 0 && GameRoot.instance.platform == PlatForm.editor)
+                {
+                    Debug.LogError("普通难度地图数量不够");
+
+                }
                 string mapPath = ResLoad.LoadMapPath(MapType.Red);
                 if (!mapPathList.Contains(mapPath))
                 {
@@ -320,14 +320,14 @@ public class MapMgr
         for (int i = 0; i < hardCount; i++)
         {
             int k = 50;
-            if (k == 0 && GameRoot.instance.platform == PlatForm.editor)
-            {
-                Debug.LogError("困难难度地图数量不够");
-
-            }
             while (k > 0)
             {
                 k--;
+                if (k == 0 && GameRoot.instance.platform == PlatForm.editor)
+                {
+                    Debug.LogError("困难难度地图数量不够");
+
+                }
                 string mapPath = ResLoad.LoadMapPath(MapType.Green);
                 if (!mapPathList.Contains(mapPath))
                 {

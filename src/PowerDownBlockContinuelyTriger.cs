@@ -16,7 +16,10 @@ public class PowerDownBlockContinuelyTriger : CubeCpnt
     void OnEnable()
     {
         anim.loop = true;
-        AudioInit();
+        if (audioSource == null)
+        {
+            AudioInit();
+        }
     }
 
     void OnTriggerStay2D(Collider2D other)

@@ -58,7 +58,7 @@ public class ResLoad {
         string path = "Prefab/Logo/";
         GameObject newLogo = GameObject.Instantiate(Resources.Load(path + logoName, typeof(GameObject)),GameRoot.instance.transform.position,Quaternion.identity) as GameObject;
         newLogo.transform.SetParent(GameRoot.instance.transform);
-        newLogo.transform.localScale = Vector2.one;
+        newLogo.transform.localScale = Vector3.one;
         newLogo.name = logoName;
         return newLogo;
     }
@@ -298,9 +298,8 @@ public class ResLoad {
         GameRoot.instance.MapChangeColorInstantly += mapComponent.ChangeModeInstantly;
         GameRoot.instance.ResetWallScaleEvt += mapComponent.ResetWallScale;
         List<CubeInfo> mapInfo = ParseMap(path);
-        // Substring(12) drops a fixed 12-character prefix, such as "Level/Green/". A shorter path
-        // throws ArgumentOutOfRangeException.
-        map.name = path.Substring(12);
+        // The map is named after its file, without the folder, such as "Level/Green/".
+        map.name = path.Substring(path.LastIndexOf('/') + 1);
         for (int i = 0; i < mapInfo.Count; i++)
         {
             if(mapInfo[i].type == CubeType.None)

@@ -53,6 +53,8 @@ public class ToturialThreeText : MonoBehaviour
                 text.color = curColor;
                 if (text.color.a >= 1)
                 {
+                    curColor.a = 1;
+                    text.color = curColor;
                     // The hold timer only counts once alpha has reached 1. At speed 0.7 the
                     // fade-in takes about 1.4 s before that.
                     stableTime -= Time.deltaTime;

@@ -8,8 +8,7 @@ public class TestModeTests
     {
         string output = Play.Run("wait 4s\nclick BtnStart\nwait 1s\nshow\nquit\n", "--test");
         Assert.Contains("state: RunningState", output);
-        // ResLoad.LoadMap names a map by path.Substring(12): "Level/Test/test_1" gives "est_1".
-        Assert.Contains("maps: initial@-512, est_1@512, green_", output);
+        Assert.Contains("maps: initial@-512, test_1@512, green_", output);
         Assert.DoesNotContain("[Exception]", output);
     }
 }
