@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 19: ResLoad's level helpers, on the level files of tests/Data/Level.</summary>
+/// <summary>ResLoad's level helpers, on the level files of tests/Data/Level.</summary>
 [Collection("In-process game")]
 public class LevelHelperTests
 {

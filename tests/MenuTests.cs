@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Jobs 1 and 2: boot through the logo to the menu, and the menu's buttons.</summary>
+/// <summary>Boot through the logo to the menu, and the menu's buttons.</summary>
 public class MenuTests
 {
     [Fact]

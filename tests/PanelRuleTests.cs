@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the panels rest on (jobs 2 and 10-16), called in the test process.</summary>
+/// <summary>The rules the panels rest on, called in the test process.</summary>
 [Collection("In-process game")]
 public class PanelRuleTests
 {

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Jobs 10 to 16: the panels around a run, played from their buttons in the example.</summary>
+/// <summary>The panels around a run, played from their buttons in the example.</summary>
 public class PanelTests
 {
     const string Start = "wait 4s\nclick BtnStart\nwait 30\n";

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Jobs 3 to 9, played in the example from the menu's start button (the initial map's layout is in Resources/Level/Scene/initial.txt).</summary>
+/// <summary>The run, played in the example from the menu's start button (the initial map's layout is in Resources/Level/Scene/initial.txt).</summary>
 public class RunTests
 {
     const string Start = "wait 4s\nclick BtnStart\nwait 30\n";

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 18: the save file (persistentDataPath/log) written by DataProcess.SaveData and read
+/// <summary>The save file (persistentDataPath/log) written by DataProcess.SaveData and read
 /// back by DataProcess.LoadData at the next boot.</summary>
 public class SaveTests
 {

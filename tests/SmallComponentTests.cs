@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 23: the small UI components, on the prefabs that carry them, stepped frame by frame.</summary>
+/// <summary>The small UI components, on the prefabs that carry them, stepped frame by frame.</summary>
 [Collection("In-process game")]
 public class SmallComponentTests
 {

@@ -1,7 +1,7 @@
 using Spine;
 using Xunit;
 
-/// <summary>Job 22: the rotate and scale timelines applied to a bone before, between and after their keys.</summary>
+/// <summary>The rotate and scale timelines applied to a bone before, between and after their keys.</summary>
 public class SpineTimelineTests
 {
     static Skeleton OneBone(out Bone bone, float rotation, float scale)

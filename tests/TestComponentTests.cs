@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 21: the Test component's SDK calls, answered by the Android stand-in on the "SDK" object.</summary>
+/// <summary>The Test component's SDK calls, answered by the Android stand-in on the "SDK" object.</summary>
 [Collection("In-process game")]
 public class TestComponentTests
 {

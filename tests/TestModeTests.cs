@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 20: in the Test develop mode the run's second map is the first level of Level/Test.</summary>
+/// <summary>In the Test develop mode the run's second map is the first level of Level/Test.</summary>
 public class TestModeTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Job 17: the first play in Release mode (Android) teaches the game in six steps, played
+/// <summary>The first play in Release mode (Android) teaches the game in six steps, played
 /// through the tutorial maps (Resources/Level/Scene/tutorial_*.txt), and later starts skip it.</summary>
 public class TutorialTests
 {
