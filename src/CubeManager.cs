@@ -72,7 +72,7 @@ public class CubeManager
             cube.SetActive(true);
         }
         // Null when no block of this type is hidden; callers must handle it.
-        return (cube);
+        return cube;
     }
     /// <summary>
     /// 移除方块
@@ -110,10 +110,9 @@ public class CubeManager
         // Returns the cached prefab itself, not a copy; null if the name was never cached.
         if (cubeDict.ContainsKey(cubeName))
         {
-            GameObject go = cubeDict[cubeName];
-            return (go);
+            return cubeDict[cubeName];
         }
-        return (null);
+        return null;
     }
     /// <summary>
     /// 初始化对象池

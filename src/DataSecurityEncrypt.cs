@@ -45,9 +45,7 @@ public class DataSecurityEncrypt
         byte[] inputData = new byte[len];
         for (int i = 0; i < len; i++)
         {
-            var bbb = crypto.Substring(i * 2, 2);
-            int value = Convert.ToInt32(bbb, 16);
-            inputData[i] = (byte)value;
+            inputData[i] = Convert.ToByte(crypto.Substring(i * 2, 2), 16);
         }
         des.Key = Encoding.ASCII.GetBytes(key);
         des.IV = Encoding.ASCII.GetBytes(key);

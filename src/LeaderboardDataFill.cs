@@ -101,14 +101,13 @@ public class LeaderboardDataFill : Panel {
         content.GetComponent<RectTransform>().sizeDelta = originSize;
         s1 = content.GetComponent<RectTransform>().sizeDelta;
 
-        List<Text> texts = null;
         OrderBean bean = JsonReader.Deserialize<OrderBean>(result);
         List<Bean> otherValues = bean.otherValues;
         Bean myValue = bean.myValue;
 
         // This overload blanks the three texts before returning them in Rank, PlayerName, Score
         // order, which the indexes 0..2 below rely on.
-        texts = getItemTexts("myRank");
+        List<Text> texts = getItemTexts("myRank");
 
         texts[0].text = myValue.numId + ".";
         texts[1].text = myValue.displayName;
@@ -187,7 +186,6 @@ public class LeaderboardDataFill : Panel {
     void getItemTexts(string name, Bean bean)
     {
         Transform myRank = transform.FindChild(name);
-        name = myRank.name;
         myRank.FindChild("Rank").GetComponent<Text>().text = bean.numId + ".";
         myRank.FindChild("PlayerName").GetComponent<Text>().text = bean.displayName;
         myRank.FindChild("Score").GetComponent<Text>().text = bean.score.ToString();
@@ -205,7 +203,6 @@ public class LeaderboardDataFill : Panel {
     void ResetData(string name)
     {
         Transform myRank = transform.FindChild(name);
-        name = myRank.name;
         myRank.FindChild("Rank").GetComponent<Text>().text = string.Empty;
         myRank.FindChild("PlayerName").GetComponent<Text>().text = string.Empty;
         myRank.FindChild("Score").GetComponent<Text>().text = string.Empty;

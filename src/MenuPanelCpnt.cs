@@ -54,15 +54,15 @@ public class MenuPanelCpnt : Panel
     }
     void IAP()
     {
-        int resultCode = UILogic.IAP();
+        UILogic.IAP();
     }
     void StartGame()
     {
-        int resultCode = UILogic.StartNewGame();
+        UILogic.StartNewGame();
     }
     void OpenRatePage()
     {
-        int resultCode = UILogic.OpenRate();
+        UILogic.OpenRate();
     }
     void BtnSoundHandler()
     {

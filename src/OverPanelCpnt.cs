@@ -142,7 +142,7 @@ public class OverPanelCpnt : Panel
     }
     void HomeMenu()
     {
-        int resultCode = UILogic.BackToHomeMenu();
+        UILogic.BackToHomeMenu();
     }
     void OpenLeaderboardPage()
     {
@@ -166,11 +166,11 @@ public class OverPanelCpnt : Panel
     }
     void OpenRatePage()
     {
-        int resultCode = UILogic.OpenRate();
+        UILogic.OpenRate();
     }
     void RestartGame()
     {
-        int resultCode = UILogic.StartNewGame();
+        UILogic.StartNewGame();
     }
     void PurchaseGold()
     {

@@ -28,14 +28,14 @@ public class PausePanelCpnt : Panel
     }
     void RestartGame()
     {
-        int resultCode = UILogic.StartNewGame();
+        UILogic.StartNewGame();
     }
     void ResumeGame()
     {
-        int resultCode = UILogic.ResumeGame();
+        UILogic.ResumeGame();
     }
     void HomeMenu()
     {
-        int resultCode = UILogic.EndGame();
+        UILogic.EndGame();
     }
 }

@@ -17,7 +17,7 @@ public class ResLoad {
     }
 
     public static GameObject Load (string path) {
-        GameObject obj = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>(path));
+        GameObject obj = GameObject.Instantiate(Resources.Load<GameObject>(path));
         obj.transform.SetParent(GameRoot.instance.transform);
         return obj;
     }
@@ -304,11 +304,10 @@ public class ResLoad {
         {
             if(mapInfo[i].type == CubeType.None)
                 continue;
-            GameObject cube = null;
             // The cache entry is added before GetCacheCube reads it. Every non-None CubeType in
             // the file must be in cubeTypeDict, or this throws.
             CubeManager.AddCacheCube(CubeManager.cubeTypeDict[mapInfo[i].type]);
-            cube = GameObject.Instantiate(CubeManager.GetCacheCube(CubeManager.cubeTypeDict[mapInfo[i].type])) as GameObject;
+            GameObject cube = GameObject.Instantiate(CubeManager.GetCacheCube(CubeManager.cubeTypeDict[mapInfo[i].type]));
             if(cube != null){
                 cube.transform.SetParent(map.transform);
                 cube.transform.localPosition = mapInfo[i].localPosition;
@@ -411,9 +410,8 @@ public class ResLoad {
             if(mapInfo[i].type == CubeType.None){
                 continue;
             }
-            GameObject cube = null;
             CubeManager.AddCacheCube (CubeManager.cubeTypeDict [mapInfo [i].type]);
-			cube = GameObject.Instantiate(CubeManager.GetCacheCube (CubeManager.cubeTypeDict [mapInfo [i].type]))as GameObject;
+			GameObject cube = GameObject.Instantiate(CubeManager.GetCacheCube (CubeManager.cubeTypeDict [mapInfo [i].type]));
             if(cube != null){
                 ResetTransform(cube.transform, map.transform, mapInfo[i].localPosition);
             }

@@ -107,7 +107,7 @@ public class RunningPanelCpnt : Panel
 
     void PauseGame()
     {
-        int resultCode = UILogic.PauseGame();
+        UILogic.PauseGame();
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ public class SettingPanel : Panel
 
 		for (int i = 0; i < languageList.transform.childCount; i++)
         {
-            if ((int)GameRoot.instance.testData.language ==(int)languageList.transform.GetChild(i).GetComponent<LanguageUi>().language)
+            if (GameRoot.instance.testData.language ==(int)languageList.transform.GetChild(i).GetComponent<LanguageUi>().language)
             {
                 languageList.transform.GetChild(i).gameObject.SetActive(true);
             }

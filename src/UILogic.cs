@@ -180,8 +180,7 @@ public class UILogic {
         }
         watchAdConsequence = consequence;
 
-        bool isPlaySuccessed = false;
-        isPlaySuccessed = SDKInsertMethod.Instance.StartAdBuy();
+        bool isPlaySuccessed = SDKInsertMethod.Instance.StartAdBuy();
 
         if (isPlaySuccessed)
         {
