@@ -40,12 +40,12 @@ public class PowerColorCpnt : CubeCpnt
     void UpdateIndexInOrder()
     {
         index++;
-        if (index > 4)
+        if (index > (int)MapType.Purple)
         {
             index = 0;
         }
 
-        if (index == (int)GameRoot.instance.gameMode || index == 2)
+        if (index == (int)GameRoot.instance.gameMode || index == (int)MapType.Yellow)
         {
             UpdateIndexInOrder();
         }

@@ -626,24 +626,24 @@ public class RoleCpnt : MonoBehaviour
     {
 		Gizmos.color = Color.red;
 
-        Gizmos.DrawRay(new Vector3(transform.position.x - ConstValue.rayDeltaXLeft, transform.position.y + ConstValue.positionDelta), Vector2.up * 0.5f);
-        Gizmos.DrawRay(new Vector3(transform.position.x + ConstValue.rayDeltaXRight, transform.position.y + ConstValue.positionDelta), Vector2.up * 0.5f);
-        Gizmos.DrawRay(new Vector3(transform.position.x - ConstValue.rayDeltaXLeft, transform.position.y + ConstValue.positionDelta), Vector2.down * 0.5f);
-        Gizmos.DrawRay(new Vector3(transform.position.x + ConstValue.rayDeltaXRight, transform.position.y + ConstValue.positionDelta), Vector2.down * 0.5f);
-        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.rayDeltaYUp), Vector2.left * 0.5f);
-        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.rayDeltaYDown), Vector2.left * 0.5f);
-        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.rayDeltaYUp), Vector2.right * 0.5f);
-        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.rayDeltaYDown), Vector2.right * 0.5f);
+        Gizmos.DrawRay(new Vector3(transform.position.x - ConstValue.rayDeltaXLeft, transform.position.y + ConstValue.positionDelta), Vector2.up * ConstValue.rayRedLength);
+        Gizmos.DrawRay(new Vector3(transform.position.x + ConstValue.rayDeltaXRight, transform.position.y + ConstValue.positionDelta), Vector2.up * ConstValue.rayRedLength);
+        Gizmos.DrawRay(new Vector3(transform.position.x - ConstValue.rayDeltaXLeft, transform.position.y + ConstValue.positionDelta), Vector2.down * ConstValue.rayRedLength);
+        Gizmos.DrawRay(new Vector3(transform.position.x + ConstValue.rayDeltaXRight, transform.position.y + ConstValue.positionDelta), Vector2.down * ConstValue.rayRedLength);
+        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.rayDeltaYUp), Vector2.left * ConstValue.rayRedLength);
+        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.rayDeltaYDown), Vector2.left * ConstValue.rayRedLength);
+        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.rayDeltaYUp), Vector2.right * ConstValue.rayRedLength);
+        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.rayDeltaYDown), Vector2.right * ConstValue.rayRedLength);
 
         Gizmos.color = Color.green;
-        Gizmos.DrawRay(new Vector3(transform.position.x - ConstValue.positionDeltaDistanceBetween, transform.position.y + ConstValue.positionDelta), Vector2.up * (0.27f + ConstValue.rayGreenAmend));
-        Gizmos.DrawRay(new Vector3(transform.position.x + ConstValue.positionDeltaDistanceBetween, transform.position.y + ConstValue.positionDelta), Vector2.up * (0.27f + ConstValue.rayGreenAmend));
-        Gizmos.DrawRay(new Vector3(transform.position.x - ConstValue.positionDeltaDistanceBetween, transform.position.y + ConstValue.positionDelta), Vector2.down * (0.27f - ConstValue.rayGreenAmend));
-        Gizmos.DrawRay(new Vector3(transform.position.x + ConstValue.positionDeltaDistanceBetween, transform.position.y + ConstValue.positionDelta), Vector2.down * (0.27f - ConstValue.rayGreenAmend));
-        Gizmos.DrawRay(new Vector3(transform.position.x , transform.position.y + ConstValue.positionDelta + ConstValue.positionDeltaDistanceBetween), Vector2.left * (0.27f - ConstValue.rayGreenAmend));
-        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.positionDelta - ConstValue.positionDeltaDistanceBetween), Vector2.left * (0.27f - ConstValue.rayGreenAmend));
-        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.positionDelta + ConstValue.positionDeltaDistanceBetween), Vector2.right * (0.27f - ConstValue.rayGreenAmend));
-        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.positionDelta - ConstValue.positionDeltaDistanceBetween), Vector2.right * (0.27f - ConstValue.rayGreenAmend));
+        Gizmos.DrawRay(new Vector3(transform.position.x - ConstValue.positionDeltaDistanceBetween, transform.position.y + ConstValue.positionDelta), Vector2.up * (ConstValue.rayGreenLength + ConstValue.rayGreenAmend));
+        Gizmos.DrawRay(new Vector3(transform.position.x + ConstValue.positionDeltaDistanceBetween, transform.position.y + ConstValue.positionDelta), Vector2.up * (ConstValue.rayGreenLength + ConstValue.rayGreenAmend));
+        Gizmos.DrawRay(new Vector3(transform.position.x - ConstValue.positionDeltaDistanceBetween, transform.position.y + ConstValue.positionDelta), Vector2.down * (ConstValue.rayGreenLength - ConstValue.rayGreenAmend));
+        Gizmos.DrawRay(new Vector3(transform.position.x + ConstValue.positionDeltaDistanceBetween, transform.position.y + ConstValue.positionDelta), Vector2.down * (ConstValue.rayGreenLength - ConstValue.rayGreenAmend));
+        Gizmos.DrawRay(new Vector3(transform.position.x , transform.position.y + ConstValue.positionDelta + ConstValue.positionDeltaDistanceBetween), Vector2.left * (ConstValue.rayGreenLength - ConstValue.rayGreenAmend));
+        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.positionDelta - ConstValue.positionDeltaDistanceBetween), Vector2.left * (ConstValue.rayGreenLength - ConstValue.rayGreenAmend));
+        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.positionDelta + ConstValue.positionDeltaDistanceBetween), Vector2.right * (ConstValue.rayGreenLength - ConstValue.rayGreenAmend));
+        Gizmos.DrawRay(new Vector3(transform.position.x, transform.position.y + ConstValue.positionDelta - ConstValue.positionDeltaDistanceBetween), Vector2.right * (ConstValue.rayGreenLength - ConstValue.rayGreenAmend));
     }
 
 }
