@@ -116,8 +116,8 @@ public class DataProcess
         string content = Resources.Load<TextAsset>(path).text;
         string[] lines;
         string[] singles;
-        Dictionary<byte, string> line0List = new Dictionary<byte, string>();  // 标题内容列表
-        RoleData script;
+        Dictionary<byte, string> titleDict = new Dictionary<byte, string>();  // 标题内容列表
+        RoleData role;
 
         lines = content.TrimEnd('\r', '\n').Split('\r');
 
@@ -129,28 +129,28 @@ public class DataProcess
 
                 for (byte j = 0; j < singles.Length; j++)
                 {
-                    line0List.Add(j, singles[j]);
+                    titleDict.Add(j, singles[j]);
                 }
             }
             else    // 其他行
             {
-                script = new RoleData();
+                role = new RoleData();
 
                 for (byte j = 0; j < singles.Length; j++)
                 {
-                    switch (line0List[j])
+                    switch (titleDict[j])
                     {
-                        case "id": script.id = int.Parse(singles[j]); break;
-                        case "name": script.name = singles[j]; break;
-                        case "usable": script.usable = byte.Parse(singles[j]); break;
-                        case "price": script.price = int.Parse(singles[j]); break;
+                        case "id": role.id = int.Parse(singles[j]); break;
+                        case "name": role.name = singles[j]; break;
+                        case "usable": role.usable = byte.Parse(singles[j]); break;
+                        case "price": role.price = int.Parse(singles[j]); break;
                         default: break;
                     }
                 }
 
-                if (script.usable == 1)
+                if (role.usable == 1)
                 {
-                    GameRoot.instance.roleList.Add(script);
+                    GameRoot.instance.roleList.Add(role);
                 }
             }
         }
@@ -279,7 +279,7 @@ public class DataProcess
             else    // 其他行
             {
                 // 根据语种，获得关键词对应字段(全部字段)
-                List<string> mutilLanguageContentList = new List<string>();
+                List<string> multiLanguageContentList = new List<string>();
                 for (int j = 0; j < singles.Length; j++)
                 {
                     //关键词
@@ -287,32 +287,32 @@ public class DataProcess
                     {
                         if (singles[j].StartsWith("\"") && !singles[j].StartsWith("\"\"") && !singles[j].StartsWith("\"\"\""))
                         {
-                            mutilLanguageContentList.Add(singles[j]);
+                            multiLanguageContentList.Add(singles[j]);
                             keepMarksTime++;
                         }
                         else if ((singles[j].EndsWith("\"") || singles[j].EndsWith(string.Empty)) && !singles[j].EndsWith("\"\"") && !singles[j].EndsWith("\"\"\""))
                         {
-                            mutilLanguageContentList[mutilLanguageContentList.Count - 1] += "," + singles[j];
+                            multiLanguageContentList[multiLanguageContentList.Count - 1] += "," + singles[j];
                             keepMarksTime = 0;
                         }
                         else
                         {
-                            mutilLanguageContentList[mutilLanguageContentList.Count - 1] += "," + singles[j];
+                            multiLanguageContentList[multiLanguageContentList.Count - 1] += "," + singles[j];
                             keepMarksTime++;
                         }
                     }
                     else if (keepMarksTime == 0)
                     {
-                        mutilLanguageContentList.Add(singles[j]);
+                        multiLanguageContentList.Add(singles[j]);
                     }
                     else
                     {
-                        mutilLanguageContentList[mutilLanguageContentList.Count - 1] += "," + singles[j];
+                        multiLanguageContentList[multiLanguageContentList.Count - 1] += "," + singles[j];
                         keepMarksTime++;
                     }
                 }
-                mutilLanguageContentList[languageNoField] = mutilLanguageContentList[languageNoField].Replace("\\n", "\n");
-                dict.Add(mutilLanguageContentList[keyNoField].Trim(), mutilLanguageContentList[languageNoField]);
+                multiLanguageContentList[languageNoField] = multiLanguageContentList[languageNoField].Replace("\\n", "\n");
+                dict.Add(multiLanguageContentList[keyNoField].Trim(), multiLanguageContentList[languageNoField]);
             }
         }
 

@@ -263,7 +263,7 @@ public class GameRoot : MonoBehaviour
         {
             // The thresholds are per-frame touch movement in pixels, 4 on Android and 10 on
             // iPhone. Only the first touch is read.
-            float offset = platform == PlatForm.android ? 4f : 10f;
+            float threshold = platform == PlatForm.android ? 4f : 10f;
             //获得触摸位置
             if (Input.touchCount > 0)
             {
@@ -271,15 +271,15 @@ public class GameRoot : MonoBehaviour
                 {
                     beginTouchPos = Input.GetTouch(0).position;
                 }
-                Vector2 curPos = Input.touches[0].deltaPosition;
+                Vector2 touchDelta = Input.touches[0].deltaPosition;
 
-                if (Mathf.Abs(curPos.x) > Mathf.Abs(curPos.y)
-                    && Mathf.Abs(curPos.x) > offset)
-                    inputDirection = curPos.x > 0 ? InputDirection.right : InputDirection.left;
-                else if (Mathf.Abs(curPos.x) < Mathf.Abs(curPos.y)
-                    && Mathf.Abs(curPos.y) > offset)
-                    inputDirection = curPos.y > 0 ? InputDirection.up : InputDirection.down;
-                else if (Vector2.Distance(Input.GetTouch(0).position, beginTouchPos) < offset)
+                if (Mathf.Abs(touchDelta.x) > Mathf.Abs(touchDelta.y)
+                    && Mathf.Abs(touchDelta.x) > threshold)
+                    inputDirection = touchDelta.x > 0 ? InputDirection.right : InputDirection.left;
+                else if (Mathf.Abs(touchDelta.x) < Mathf.Abs(touchDelta.y)
+                    && Mathf.Abs(touchDelta.y) > threshold)
+                    inputDirection = touchDelta.y > 0 ? InputDirection.up : InputDirection.down;
+                else if (Vector2.Distance(Input.GetTouch(0).position, beginTouchPos) < threshold)
                 {
                     if (Input.GetTouch(0).phase == TouchPhase.Ended)
                         SwapRole();

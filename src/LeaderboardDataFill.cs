@@ -13,7 +13,7 @@ public class LeaderboardDataFill : Panel {
     public bool isTest = false;
     Vector2 originSize;
 
-    Vector2 s1, s2;
+    Vector2 resetSize, filledSize;
 
 	string itemPath = "Prefab/UI/Panel/OrderItem";
 
@@ -99,7 +99,7 @@ public class LeaderboardDataFill : Panel {
         }
         // Resetting the height first keeps repeated fills from growing content further each time.
         content.GetComponent<RectTransform>().sizeDelta = originSize;
-        s1 = content.GetComponent<RectTransform>().sizeDelta;
+        resetSize = content.GetComponent<RectTransform>().sizeDelta;
 
         OrderBean bean = JsonReader.Deserialize<OrderBean>(result);
         List<Bean> otherValues = bean.otherValues;
@@ -149,10 +149,10 @@ public class LeaderboardDataFill : Panel {
             // Entries from index 3 on each get a new prefab row under content.
             if (i > 2)
             {
-                GameObject gameObject = Instantiate(Resources.Load(itemPath), Vector3.zero, Quaternion.identity) as GameObject;
-                gameObject.transform.SetParent(content);
-                gameObject.transform.localScale = Vector3.one;
-                getItemTexts(gameObject.transform, otherValues[i]);
+                GameObject row = Instantiate(Resources.Load(itemPath), Vector3.zero, Quaternion.identity) as GameObject;
+                row.transform.SetParent(content);
+                row.transform.localScale = Vector3.one;
+                getItemTexts(row.transform, otherValues[i]);
                 // Rows for indexes 3..5 fit the original height, and each row from index 6 adds
                 // deltaHeight. With 14 entries, indexes 6..13 add 8 × 90 = 720.
                 if (i > 5)
@@ -163,7 +163,7 @@ public class LeaderboardDataFill : Panel {
                 }
             }
         }
-        s2 = content.GetComponent<RectTransform>().sizeDelta;
+        filledSize = content.GetComponent<RectTransform>().sizeDelta;
     }
     /// <summary>
     /// Looks the name up under the panel itself, not under content. A missing child throws here.
@@ -185,27 +185,27 @@ public class LeaderboardDataFill : Panel {
 
     void getItemTexts(string name, Bean bean)
     {
-        Transform myRank = transform.FindChild(name);
-        myRank.FindChild("Rank").GetComponent<Text>().text = bean.numId + ".";
-        myRank.FindChild("PlayerName").GetComponent<Text>().text = bean.displayName;
-        myRank.FindChild("Score").GetComponent<Text>().text = bean.score.ToString();
+        Transform entry = transform.FindChild(name);
+        entry.FindChild("Rank").GetComponent<Text>().text = bean.numId + ".";
+        entry.FindChild("PlayerName").GetComponent<Text>().text = bean.displayName;
+        entry.FindChild("Score").GetComponent<Text>().text = bean.score.ToString();
     }
     /// <summary>
     /// Same filling as above, but for a prefab row instance.
     /// </summary>
-    void getItemTexts(Transform gbj, Bean bean)
+    void getItemTexts(Transform row, Bean bean)
     {
-        gbj.FindChild("Rank").GetComponent<Text>().text = bean.numId + ".";
-        gbj.FindChild("PlayerName").GetComponent<Text>().text = bean.displayName;
-        gbj.FindChild("Score").GetComponent<Text>().text = bean.score.ToString();
+        row.FindChild("Rank").GetComponent<Text>().text = bean.numId + ".";
+        row.FindChild("PlayerName").GetComponent<Text>().text = bean.displayName;
+        row.FindChild("Score").GetComponent<Text>().text = bean.score.ToString();
     }
 
     void ResetData(string name)
     {
-        Transform myRank = transform.FindChild(name);
-        myRank.FindChild("Rank").GetComponent<Text>().text = string.Empty;
-        myRank.FindChild("PlayerName").GetComponent<Text>().text = string.Empty;
-        myRank.FindChild("Score").GetComponent<Text>().text = string.Empty;
+        Transform entry = transform.FindChild(name);
+        entry.FindChild("Rank").GetComponent<Text>().text = string.Empty;
+        entry.FindChild("PlayerName").GetComponent<Text>().text = string.Empty;
+        entry.FindChild("Score").GetComponent<Text>().text = string.Empty;
     }
 }
 

@@ -65,9 +65,9 @@ public class PowerDownDoorCpnt : CubeCpnt
     /// </summary>
     /// <param name="direction"></param>
     void RayDetect(Vector2 direction) {
-        Vector2 r_target = new Vector3(transform.position.x, transform.position.y);
+        Vector2 origin = new Vector3(transform.position.x, transform.position.y);
         RaycastHit2D hit = 
-            Physics2D.Raycast(r_target, direction, 0.4f, 2048);
+            Physics2D.Raycast(origin, direction, 0.4f, 2048);
         if (hit.collider != null && hit.collider.CompareTag("Player")
             && hit.collider.GetComponent<RoleCpnt>().KeyNum() > 0) {
             // A negative amount spends one key.

@@ -29,7 +29,7 @@ public class PowerDownVortex : CubeCpnt
     public Transform target_Vortex;
 
     SpriteRenderer sr;
-    Color orginColor;
+    Color originColor;
     AudioSource audioSource;
     BoxCollider2D boxCollider;
 
@@ -43,7 +43,7 @@ public class PowerDownVortex : CubeCpnt
     }
 
     void Start () {
-        orginColor = sr.color;
+        originColor = sr.color;
         AudioInit();
         boxCollider = GetComponent<BoxCollider2D>();
         // Visibility of the target is polled every 0.2 s, not every frame.
@@ -105,7 +105,7 @@ public class PowerDownVortex : CubeCpnt
                     sr.color = ColorMgr.cubeColorDict[CubeColor.Purple];
                     break;
                 case MapType.Default:
-                    sr.color = orginColor;
+                    sr.color = originColor;
                     break;
                 default:
                     break;
@@ -174,18 +174,18 @@ public class PowerDownVortex : CubeCpnt
 
     IEnumerator ReducePlayer(Transform player,Transform target)
     {
-        PowerDownVortex voretx = target.GetComponent<PowerDownVortex>();
+        PowerDownVortex vortex = target.GetComponent<PowerDownVortex>();
         RoleCpnt role = player.GetComponent<RoleCpnt>();
         role.isInVortex = true;
         yield return new WaitForSeconds(0.15f);
         role.enabled = false;
         role.SetControlable(false);
         role.SetAnim("idle", true);
-        if (voretx != null)
+        if (vortex != null)
         {
             // The destination clears this flag again in its own OnTriggerExit2D once the player
             // leaves it.
-            voretx.hasEffect = true;
+            vortex.hasEffect = true;
         }
         Vector3 originScale = player.localScale;
         // With scale 1, reduce 25 and reduceSpeed 0.05, the target is 0.25, delta is 0.75, and

@@ -19,19 +19,19 @@ public class RayDeterminOnRole : MonoBehaviour {
     #region ---- PROTECTED
     void RayDetermin() {
         for (int i = 0; i < transform.childCount; i++) {
-            Transform temp_ray = transform.GetChild(i);
+            Transform ray = transform.GetChild(i);
 
             // The ray is 0.1 units long and tests only physics layer 9.
-            RaycastHit2D temp_ray_hit_shop = Physics2D.Raycast(temp_ray.transform.position, temp_ray.transform.up, 0.1f, 1 << 9);
+            RaycastHit2D hit = Physics2D.Raycast(ray.transform.position, ray.transform.up, 0.1f, 1 << 9);
 
-            if (temp_ray_hit_shop.collider != null) {
+            if (hit.collider != null) {
                 RayResult[i] = true;
             }
             else {
                 RayResult[i] = false;
             }
 
-            Debug.DrawRay(temp_ray.transform.position, temp_ray.transform.up, Color.white);
+            Debug.DrawRay(ray.transform.position, ray.transform.up, Color.white);
         }
     }
     #endregion

@@ -167,15 +167,15 @@ public class ResLoad {
         // WeightMap rows are split on '\r' and their fields on '\t': a weight out of 1000, then
         // one or more map names. For example "250\tA\tB" is accepted with chance 0.25 per draw and
         // then yields A or B with equal chance.
-        string[] temp = Resources.Load<TextAsset>(path + "WeightMap").text.Split('\r');
+        string[] rows = Resources.Load<TextAsset>(path + "WeightMap").text.Split('\r');
         int weight = 0;
         string mapName = string.Empty;
         // Rejection sampling that draws random rows until one passes. If no row has a weight above
         // 0, the loop never ends; a non-numeric first field makes int.Parse throw.
         while (true)
         {
-            int index = UnityEngine.Random.Range(0, temp.Length);
-            string[] mapInfo = temp[index].Split('\t');
+            int index = UnityEngine.Random.Range(0, rows.Length);
+            string[] mapInfo = rows[index].Split('\t');
             
             weight = int.Parse(mapInfo[0]);
             if(weight > UnityEngine.Random.value * 1000)
@@ -379,10 +379,10 @@ public class ResLoad {
         // '|'. Each record looks like "(x,y)&GT": the brackets are stripped, G is a one-digit
         // group and the rest is the CubeType number, for example "(1.5,2)&312" gives group 3 and
         // type 12.
-        string[] tempStr = Resources.Load<TextAsset>(path).text.Split('|');
-        for (int i = 0; i < tempStr.Length - 1; i++){	
+        string[] records = Resources.Load<TextAsset>(path).text.Split('|');
+        for (int i = 0; i < records.Length - 1; i++){	
             CubeInfo newInfo = new CubeInfo();
-            string[] strList = tempStr[i].Split('&');
+            string[] strList = records[i].Split('&');
             string[] strVec3 = strList[0].Substring(1,strList[0].Length - 2).Split(',');
             float x = float.Parse(strVec3[0]);
             float y = float.Parse(strVec3[1]);
@@ -427,10 +427,10 @@ public class ResLoad {
     static List<CubeInfo> ParseMapInfo(string mapName){
         string path = "Level/" + mapName;
         List<CubeInfo> info = new List<CubeInfo>();
-        string[] tempStr = Resources.Load<TextAsset>(path).text.Split('|');
-        for (int i = 0; i < tempStr.Length - 1; i++){	
+        string[] records = Resources.Load<TextAsset>(path).text.Split('|');
+        for (int i = 0; i < records.Length - 1; i++){	
             CubeInfo newInfo = new CubeInfo();
-            string[] strList = tempStr[i].Split('&');
+            string[] strList = records[i].Split('&');
             string[] strVec3 = strList[0].Substring(1,strList[0].Length - 2).Split(',');
             float x = float.Parse(strVec3[0]);
             float y = float.Parse(strVec3[1]);

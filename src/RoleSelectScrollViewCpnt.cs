@@ -45,35 +45,35 @@ public class RoleSelectScrollViewCpnt : MonoBehaviour
         {
             // Prefab path is "RoleUI/" + role name + "Ui"; child order therefore matches roleList
             // order, which deltaList indexing relies on.
-            RoleUiCpnt go = ResLoad.LoadUI("RoleUI/" + GameRoot.instance.roleList[i].name + "Ui", string.Empty).GetComponent<RoleUiCpnt>();
+            RoleUiCpnt roleUi = ResLoad.LoadUI("RoleUI/" + GameRoot.instance.roleList[i].name + "Ui", string.Empty).GetComponent<RoleUiCpnt>();
 
-            go.transform.SetParent(roleUiContainer);
-            go.role = GameRoot.instance.roleList[i];
-            go.view = this;
-            if (UIMgr.multiLangDict.ContainsKey(go.txtRoleName.name))
+            roleUi.transform.SetParent(roleUiContainer);
+            roleUi.role = GameRoot.instance.roleList[i];
+            roleUi.view = this;
+            if (UIMgr.multiLangDict.ContainsKey(roleUi.txtRoleName.name))
             {
-                UIMgr.multiLangTextDict.Add(go.txtRoleName, go.txtRoleName.name);
-                UIMgr.textList.Add(go.txtRoleName);
-                go.txtRoleName.text = UIMgr.multiLangDict[go.txtRoleName.name];
+                UIMgr.multiLangTextDict.Add(roleUi.txtRoleName, roleUi.txtRoleName.name);
+                UIMgr.textList.Add(roleUi.txtRoleName);
+                roleUi.txtRoleName.text = UIMgr.multiLangDict[roleUi.txtRoleName.name];
             }
         }
         RectTransform container = roleUiContainer.GetComponent<RectTransform>();
         container.anchoredPosition = Vector2.zero;
-        Vector2 vector = container.sizeDelta;
+        Vector2 size = container.sizeDelta;
         // Width = gaps + half of the first item + full inner items + half again, e.g. 3 items of
         // 200 with gap 100: 200 + 100 + 200 + 100 = 600.
-        vector.x = (roleUiContainer.childCount - 1) * roleImageDistance;
-        vector.x += roleUiContainer.GetChild(0).GetComponent<RectTransform>().sizeDelta.x / 2;
+        size.x = (roleUiContainer.childCount - 1) * roleImageDistance;
+        size.x += roleUiContainer.GetChild(0).GetComponent<RectTransform>().sizeDelta.x / 2;
         for (int i = 1; i < roleUiContainer.childCount - 1; i++)
         {
-            vector.x += roleUiContainer.GetChild(i).GetComponent<RectTransform>().sizeDelta.x;
+            size.x += roleUiContainer.GetChild(i).GetComponent<RectTransform>().sizeDelta.x;
         }
         // The first item's half width is used for the last item too, so this assumes equal end
         // widths.
-        vector.x += roleUiContainer.GetChild(0).GetComponent<RectTransform>().sizeDelta.x / 2;
-        container.sizeDelta = vector;
+        size.x += roleUiContainer.GetChild(0).GetComponent<RectTransform>().sizeDelta.x / 2;
+        container.sizeDelta = size;
         // Items are placed from -width/2 so the container is centred on its pivot.
-        float fullDistance = vector.x / 2;
+        float fullDistance = size.x / 2;
         float childOffset = 0;
         for (int i = 0; i < roleUiContainer.childCount; i++)
         {
